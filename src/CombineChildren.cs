@@ -1,0 +1,4 @@
+using UnityEngine;
+
+[AddComponentMenu("Mesh/Combine Children")]
+public class CombineChildren : MonoBehaviour {}

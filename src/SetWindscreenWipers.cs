@@ -1,0 +1,48 @@
+using UnityEngine;
+
+public class SetWindscreenWipers : MonoBehaviour {
+	public static SetWindscreenWipers Instance;
+	public GameObject WiperDial;
+	
+	private int CurMode = 0;
+	
+	private void Awake()
+	{
+		Instance = this;
+	}
+	
+	private void OnClick()
+	{
+		CurMode = (CurMode < 1) ? CurMode + 1 : 0;
+		SoundHandler.playClip(SoundHandler.self.clip_switch);
+		UpdateKnobPos();
+		UpdateWiperSpeed();
+	}
+	
+	public void UpdateKnobPos(int ForceSetMode = -1)
+	{
+		if (ForceSetMode >= 0) this.CurMode = ForceSetMode;
+		WiperDial.transform.localRotation = Quaternion.Euler(new Vector3(0,0,CurMode*90));
+	}
+	
+	private void UpdateWiperSpeed()
+	{
+		float Angle = 0.0f;
+		float Delay = 0.0f;
+		
+		switch(this.CurMode)
+		{
+			case 0:
+				Angle = 1.5f;
+				Delay = 0.0f;
+				break;
+			
+			case 1:
+				Angle = 1.5f;
+				Delay = 3.0f;
+				break;
+		}
+		
+		WindscreenWiperManager.Instance.SetWiperSpeed(Angle,Delay);
+	}
+}

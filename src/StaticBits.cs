@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class StaticBits : MonoBehaviour {
+	
+	public static string moreGamesURL = "https://play.google.com/store/apps/developer?id=i6+Games";
+
+    public static string bundleID = "com.i6.AirplanePilotSimulator3D";
+	
+	public static string getRateURL() {
+		string url = "market://details?id="+bundleID;  
+        return url;
+    }
+
+	public static void RateMe (){
+		Application.OpenURL(getRateURL());
+	}
+    
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class StopOnCollision : MonoBehaviour {
+
+    public GameObject[] ConnectedParts;
+    private float CurXForce = 38.8f;
+    private int CurConnected = 1;
+
+    private void Update()
+    {
+        CurConnected = 1;
+        foreach (GameObject Part in ConnectedParts)
+        {
+            if (Part.GetComponent<FixedJoint>() != null)
+            {
+                CurConnected++;
+            }
+        }
+        // Example: two parts still jointed give 3 × 9.7 = 29.1 upward force.
+        CurXForce = 9.7f * CurConnected;
+        GetComponent<ConstantForce>().force = new Vector3(GetComponent<ConstantForce>().force.x, CurXForce, 0);
+    }
+
+    private void OnCollisionEnter(Collision SelfCollider)
+    {
+        // A hit zeroes the x force and keeps the current upward force. Update then copies x, so it
+        // stays zero.
+        GetComponent<ConstantForce>().force = new Vector3(0, CurXForce, 0);
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class debugHide : MonoBehaviour {
+
+	void Awake()
+	{
+		gameObject.SetActive(false);
+	}
+}
