@@ -23,6 +23,15 @@ public class MST_NestedList
 
 public class BatteryIndicator : MonoBehaviour
 {
+	//Priority each warning's bottom message is shown with, handed to StopBot when it ends
+	public enum TutorialStep
+	{
+		LowAltitude = 3,
+		HighAltitude = 0,
+		ObsticleApproaching = 3,
+		LossAltitude = 15
+	}
+	
 	public List<MST_NestedList> MSTList = new List<MST_NestedList>();
 	public List<UITweener> arrows = new List<UITweener>();
 	public List<Vector3> arrowMovement = new List<Vector3>();

@@ -6,6 +6,6 @@ public class debugLoadAd : MonoBehaviour
 	{
 		Debug.Log("You still have a debug script being used in your game!", gameObject);
 		// Requests a smart banner at the bottom as soon as the object starts.
-		AdMob_Manager.Instance.LoadBanner(AdmobAd.BannerAdType.SmartBanner, AdmobAd.AdLayout.BOTTOM, true, AdmobAd.TagForChildrenDirectedTreatment.UNSPECIFIED);
+		AdMob_Manager.Instance.LoadBanner(AdmobAd.BannerAdType.SmartBanner, AdmobAd.AdLayout.Bottom, true, AdmobAd.TagForChildrenDirectedTreatment.Unspecified);
 	}
 }

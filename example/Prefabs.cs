@@ -1,0 +1,2 @@
+// To be written.
+static class Prefabs { public static void Register() { } }
