@@ -237,6 +237,7 @@ public class BatteryIndicator : MonoBehaviour
 			if (!useTopLabel)
 			{
 				TimeSinceLastBotMsg = 0f;
+				CurPriorityLevel = priorityLevel;
 			}
 			DisplayMessage(msg, useTopLabel);
 			isPaused = pauseGame;

@@ -131,7 +131,7 @@ public class BodyTrigger : MonoBehaviour
 		if (!(Motorcycle_Controller.Instance == null) && !Motorcycle_Controller.Instance.crashed && !finish)
 		{
 			Motorcycle_Controller.Instance.OnCrash();
-			Persistent.self.crash_reason = Persistent.self.CRASH_REASON_CRASH;
+			if (ObjectHit != null) Persistent.self.crash_reason = Persistent.self.CRASH_REASON_CRASH;
 			if (ObjectHit != null && ObjectHit.layer == LayerMask.NameToLayer("Water"))
 			{
 				SoundHandler.playClip(SoundHandler.self.clip_crash_water, true, false);

@@ -114,7 +114,7 @@ public class Menu_LevelSelect_NGUI : MonoBehaviour {
     public void HighlightLevel(int LevelID, bool doUpdateStoredLast = true) {
         if ( LevelID > HighestUnlockedLevel ) return;
         if ( doUpdateStoredLast ) StoredLastHighlighted = LevelID;
-        for ( int i = 1; i < LevelCurLevel.Count; ++i ) LevelCurLevel[i-1].enabled = ( ( i == LevelID ) ? true : false );
+        for ( int i = 1; i <= LevelCurLevel.Count; ++i ) LevelCurLevel[i-1].enabled = ( ( i == LevelID ) ? true : false );
     }
 
     // External Menu accessor functions

@@ -65,7 +65,7 @@ public class RawLoadPlayerPrefs : MonoBehaviour
 			foreach (XmlNode Node in XMLInts)
 			{
 				try {
-					if ((KeyFilters.Count <= 0)||(IsInList(KeyFilters,Node.Attributes[0].Value))) LoadedPlayerPrefStrings.Add(Node.Attributes[0].Value,UnescapeString(Node.InnerText));
+					if ((KeyFilters.Count <= 0)||(IsInList(KeyFilters,Node.Attributes[0].Value))) LoadedPlayerPrefInts.Add(Node.Attributes[0].Value,int.Parse(Node.Attributes["value"].Value));
 				} catch (System.ArgumentException e)
 				{
 					Debug.Log (e.Message + " - "+Node.Attributes[0].Value);
@@ -76,7 +76,7 @@ public class RawLoadPlayerPrefs : MonoBehaviour
 			foreach (XmlNode Node in XMLFloats)
 			{
 				try {
-					if ((KeyFilters.Count <= 0)||(IsInList(KeyFilters,Node.Attributes[0].Value))) LoadedPlayerPrefStrings.Add(Node.Attributes[0].Value,UnescapeString(Node.InnerText));
+					if ((KeyFilters.Count <= 0)||(IsInList(KeyFilters,Node.Attributes[0].Value))) LoadedPlayerPrefFloats.Add(Node.Attributes[0].Value,float.Parse(Node.Attributes["value"].Value, System.Globalization.CultureInfo.InvariantCulture));
 				} catch (System.ArgumentException e)
 				{
 					Debug.Log (e.Message + " - "+Node.Attributes[0].Value);

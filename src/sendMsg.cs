@@ -30,6 +30,8 @@ public class sendMsg : MonoBehaviour {
 		if (obj.gameObject.layer == playerLayer) {
 			Message = Message.Replace("\\n", "\n");
 			triggered = true;
+			BatteryIndicator.Instance.DisplayMsg(Message, true, doPause, pauseTime);
+			if (arrowID >= 0) BatteryIndicator.Instance.MultiStepAnim(arrowID, true);
 		}
 	}
 }
