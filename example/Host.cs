@@ -109,6 +109,7 @@ public static class Host
 			foreach (Component c in go.GetComponents<Component>())
 			{
 				string what = null;
+				if (c is UIWidget && ((UIWidget)c).alpha < 0.01f) continue;
 				if (c is UILabel && ((UILabel)c).enabled && ((UILabel)c).text != "") what = "\"" + ((UILabel)c).text + "\"";
 				else if (c is UISprite && ((UISprite)c).enabled) what = "sprite " + ((UISprite)c).spriteName;
 				else if (c is TextMesh && ((TextMesh)c).text != "") what = "\"" + ((TextMesh)c).text + "\"";

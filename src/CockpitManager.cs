@@ -49,6 +49,9 @@ public class CockpitManager : MonoBehaviour
 		LowFuelInitialColor = LowFuelIndicator.renderer.material.GetColor("_Color");
 	}
 	
+	// Everything under the cockpit wakes with the scene; it stays hidden until a plane shows it.
+	void Start() { ShowCockpit(false); }
+	
 	public void SetFireState(bool isFire, bool isEngine)
 	{
 		if (isFire)

@@ -35,6 +35,7 @@ public class DistanceFromDest : MonoBehaviour {
 	}
 	
 	void OnEnable(){
+		if(!Motorcycle_Controller.Instance) return;	// the cockpit wakes with the scene, before any plane
 		// Fuel scales with straight-line distance plus the level's free allowance over 35750; e.g.
 		// 30000 + 5750 gives 1.0.
 		CockpitManager.Instance.FuelLevel = (((Motorcycle_Controller.Instance.body.transform.position - Persistent.self.goalPosition).magnitude + LevelEvents.Instance.CurLevelFreeFuelDistance) / 35750f);

@@ -2,7 +2,8 @@
 // and angular velocity each fixed step and honours its constraints; Physics.Raycast tests the
 // active box colliders as world-axis boxes, with layer masks; a WheelCollider is grounded when a
 // downward ray meets a collider within its radius and suspension, holds its body up there and
-// reports the hit's force. Trigger contacts come from the host.
+// reports the hit's force (the body's weight and the speed into the ground that it stops).
+// Trigger contacts come from the host.
 using System;
 using System.Collections.Generic;
 
@@ -51,14 +52,16 @@ namespace UnityEngine
 			if (cf != null && cf.enabled) force += cf.force;
 			if (!isKinematic)
 			{
-				velocity += (force / mass + acceleration + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
+				Vector3 accel = force / mass + acceleration + (useGravity ? Physics.gravity : Vector3.zero);
+				float fallingBefore = Math.Max(0, -velocity.y);
+				velocity += accel * dt;
 				velocity *= 1f / (1f + drag * dt);
 				angularVelocity *= 1f / (1f + angularDrag * dt);
 				Constrain();
 				transform.position += velocity * dt;
 				float angle = angularVelocity.magnitude * dt * Mathf.Rad2Deg;
 				if (angle > 0) transform.rotation = Quaternion.AngleAxis(angle, angularVelocity) * transform.rotation;
-				SupportOnWheels(dt);
+				SupportOnWheels(dt, Math.Max(0, -accel.y), fallingBefore);
 			}
 			force = acceleration = Vector3.zero;
 		}
@@ -73,12 +76,14 @@ namespace UnityEngine
 			if ((constraints & RigidbodyConstraints.FreezeRotationZ) != 0) angularVelocity.z = 0;
 		}
 
-		// Each wheel that meets the ground within its reach lifts the body out of the ground, takes
-		// away the speed into it and reports the force that took; grounded wheels hold sideways.
-		void SupportOnWheels(float dt)
+		// Each wheel that meets the ground within its reach holds the body up there, its suspension
+		// sunk in by up to 1 cm as its load asks (so a body that nothing weighs down leaves the
+		// ground), takes away the speed into the ground and reports the force that took; grounded
+		// wheels hold sideways.
+		void SupportOnWheels(float dt, float load, float falling)
 		{
 			WheelCollider[] wheels = GetComponentsInChildren<WheelCollider>();
-			float lift = 0, intoGround = Math.Max(0, -velocity.y);
+			float sag = 0.01f * Mathf.Clamp01(load / Physics.gravity.magnitude), lift = 0;
 			int grounded = 0;
 			foreach (WheelCollider w in wheels)
 			{
@@ -90,13 +95,13 @@ namespace UnityEngine
 				if (!Physics.Raycast(w.transform.position, Vector3.down, out h, reach, ~0, this) || h.distance >= reach) continue;
 				w.isGrounded = true;
 				w.hit.collider = h.collider; w.hit.point = h.point; w.hit.normal = h.normal;
-				lift = Math.Max(lift, reach - h.distance);
+				lift = Math.Max(lift, reach - sag - h.distance);
 				grounded++;
 			}
 			if (grounded == 0) return;
 			transform.position += Vector3.up * lift;
 			if (velocity.y < 0) velocity.y = 0;
-			float each = mass * (Physics.gravity.magnitude + intoGround / dt) / grounded;
+			float each = mass * (load + falling / dt) / grounded;
 			Vector3 side = transform.right;
 			foreach (WheelCollider w in wheels)
 			{
