@@ -38,6 +38,7 @@ static class Menus
 		});
 
 		GameObject ui = S.Obj("UI Root");
+		ui.transform.localScale = Vector3.one * (2f / 640);	// as NGUI's UIRoot sets it, 640 pixels high: widgets are placed in pixels
 
 		// ---- main menu ----
 		GameObject main = S.Obj("MainMenu", ui);
@@ -271,8 +272,8 @@ static class Menus
 		GameObject dialog = S.Obj("AskDialog", ui);
 		GameObject group = S.Obj("DialogGroup", dialog);
 		AskDialog ask = S.Add<AskDialog>(dialog, a => { a.DialogGroup = group; a.DialogMessage = S.Label("DialogMessage", group); });
-		S.Add<ClickCall>(Btn("DialogYes", group, "Yes", null), c => c.call = ask.YesClick);
-		S.Add<ClickCall>(Btn("DialogNo", group, "No", null), c => c.call = ask.NoClick);
+		S.Add<UIButton>(Btn("DialogYes", group, "Yes", null), b => b.onClick.Add(new EventDelegate(ask.YesClick)));
+		S.Add<UIButton>(Btn("DialogNo", group, "No", null), b => b.onClick.Add(new EventDelegate(ask.NoClick)));
 	}
 
 	// Everything of these screens is wired in Build; the joystick is World's, under "JoystickOverlay".
@@ -308,12 +309,4 @@ static class Menus
 	{
 		return S.Add<TweenAlpha>(go, t => { t.from = 0; t.to = 1; t.duration = duration; t.enabled = false; });
 	}
-}
-
-/// <summary>What an NGUI UIButton's onClick list does (the NGUI stand-in has no UIButton): a tap runs
-/// the method the inspector names. The dialog's yes and no buttons call AskDialog with it.</summary>
-class ClickCall : MonoBehaviour
-{
-	public EventDelegate.Callback call;
-	void OnClick() { call(); }
 }

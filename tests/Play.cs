@@ -12,7 +12,7 @@ public static class Play
 	public static string Start(bool keepPrefs = false)
 	{
 		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "flight-tests.playerprefs");
-		if (!keepPrefs && File.Exists(PlayerPrefs.path)) File.Delete(PlayerPrefs.path);
+		if (!keepPrefs) PlayerPrefs.DeleteAll();	// the file and the values read from it before
 		return Capture(Host.Start);
 	}
 

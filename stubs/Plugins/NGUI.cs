@@ -1,5 +1,5 @@
 // Stand-in for the NGUI plug-in's widgets and helpers, written from the game's calls in src/:
-// UIWidget (colour, alpha, size, bottom anchor), UILabel (text), UISprite (sprite name),
+// UIWidget (colour, alpha, size, bottom anchor), UILabel (text), UISprite (sprite name), UIButton (onClick),
 // UITexture (texture and UV rect), UISlider (value; a change runs its onChange delegates),
 // EventDelegate (a callback; equal when made from the same method and target), BetterList<T>
 // and NGUITools (soundVolume). Nothing is drawn: each widget only holds its state, which the
@@ -74,6 +74,17 @@ public class UISlider : MonoBehaviour
 			try { EventDelegate.Execute(onChange); }
 			finally { mNotifying = false; }
 		}
+	}
+}
+
+// Stand-in for the NGUI UIButton: a tap runs the delegates of its onClick list, which the scene sets.
+public class UIButton : MonoBehaviour
+{
+	public List<EventDelegate> onClick = new List<EventDelegate>();
+
+	void OnClick()
+	{
+		EventDelegate.Execute(onClick);
 	}
 }
 
