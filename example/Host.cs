@@ -47,7 +47,7 @@ public static class Host
 			case "drag": Send(arg, "OnDrag", new Vector2(F(p[2]), F(p[3]))); break;
 			case "dragend": Send(arg, "OnDragEnd", null); break;
 			case "slide": Clickable(arg).GetComponent<UISlider>().value = F(p[2]); break;
-			case "key": Player.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), arg)); break;
+			case "key": Player.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), arg)); Player.RunFrame(); break;	// down this frame, up the next
 			case "axis": Player.SetAxis(arg.Replace('_', ' '), F(p[2])); break;
 			case "tilt": Player.SetAcceleration(new Vector3(F(p[1]), F(p[2]), F(p[3]))); break;
 			case "touch": Contact(arg, "OnTriggerEnter"); break;
