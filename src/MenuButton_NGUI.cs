@@ -220,8 +220,8 @@ public class MenuButton_NGUI : MonoBehaviour {
 			if(selectJoystickControls) //Selected joystick
 				Persistent.self.SetControlMethod("joystick");
 
-			ControlSelection_Manager.Instance.ShowControlSelection(false); //Hide control selection
 			ControlSelection_Manager.Instance.ShowControlConfirm(true);   //Show confirmation screen
+			ControlSelection_Manager.Instance.ShowControlSelection(false); //Hide control selection
 		}
 
 		if(exitControlSelect) { //Exit control selection screen
