@@ -26,7 +26,7 @@ public static class Host
 		{
 			registered = true;
 			Scenes.Register();
-			Player.onSound = s => Console.WriteLine("♪ " + s.clip.name);
+			Player.onSound = s => Console.WriteLine("♪ " + s.clip.name + (s.mute ? " (muted)" : ""));
 		}
 		shown = Visible();
 		Player.LoadScene(0);

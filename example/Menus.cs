@@ -165,10 +165,13 @@ static class Menus
 		menu.RightWing = S.Sprite("RightWing", fail, "wing_right");
 		Btn("RestartButton", fail, "Restart", m => m.restartButton = true);
 		Btn("FailMenuButton", fail, "Levels", m => m.menuButton = true);
-		// The pilot report (after a pass) and the crash text (after a fail) share one FlightReview,
-		// awake from the start, as both screens call it.
-		GameObject review = S.Obj("FlightReview", ingame);
-		S.Add<FlightReview>(review, f => { f.ReviewLabel = S.Label("ReviewText", review); f.RatingLabel = S.Label("RatingText", review); });
+		// The pilot report (after a pass) and the crash text (after a fail): a FlightReview on each
+		// screen, the one shown taking the text, so it hides with its screen.
+		foreach (GameObject screen in new[] { win, last, fail })
+		{
+			GameObject review = S.Obj("FlightReview", screen);
+			S.Add<FlightReview>(review, f => { f.ReviewLabel = S.Label("ReviewText", review); f.RatingLabel = S.Label("RatingText", review); });
+		}
 
 		GameObject overlay = menu.ControlsOverlay = S.Obj("ControlsOverlay", ingame, false);
 		Btn("PauseButton", overlay, "Pause", m => m.pauseButton = true);

@@ -8,7 +8,8 @@ public class FlightReview : MonoBehaviour {
 	public UILabel ReviewLabel;	//The pilot report after a pass, or the crash message after a fail
 	public UILabel RatingLabel;	//The pilot rating as a whole percentage
 
-	void Awake() {
+	//Each results screen (win, last-level win, fail) carries one; the screen just shown is written to
+	void OnEnable() {
 		Instance = this;
 	}
 

@@ -82,7 +82,7 @@ public class Menu_Ingame : MonoBehaviour {
         {
             SwitchManager.Instance.SetSwitch("coms", false);    //Switches off, hide the cockpit lights.
             SwitchManager.Instance.SetSwitch("seatbelts", false);
-            SwitchManager.Instance.SetSwitch("door", false);
+            SwitchManager.Instance.SetSwitch("door", false, false);    //Not by hand: unlocks even after a crash at speed
 
             CockpitLightManager.Instance.SetLight("lowalt", false);
             CockpitLightManager.Instance.SetLight("highalt", false);
