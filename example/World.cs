@@ -19,6 +19,7 @@ static class World
 		GameObject cockpit = S.Obj("Cockpit", root);
 		GameObject panel = S.Obj("CockpitCamera", cockpit);	// the panel sways with the plane
 		S.Add<Rigidbody>(panel, r => { r.useGravity = false; r.constraints = RigidbodyConstraints.FreezePosition; });
+		S.Add<ConfigurableJoint>(panel, j => j.slerpDrive.positionSpring = 500);	// holds the sway to a few degrees
 		S.Add<CockpitCamera>(panel);
 		S.Add<ControlHandler>(cockpit);	// reads the level select every frame: runs while in a level
 
@@ -100,7 +101,7 @@ static class World
 		cam.transform.position = new Vector3(0, 30, -60);
 		cam.transform.rotation = Quaternion.Euler(15, 0, 0);
 		S.Add<Camera>(cam);
-		S.Add<CameraFollow>(cam);
+		S.Add<CameraFollow>(cam, f => f.PositionLerp = false);	// first person sits on its point, as modes 1 and 2 do
 
 		// ---- sound: a blank clip named after each clip field, and three chatter clips ----
 		S.New<SoundHandler>("SoundHandler", null, h =>

@@ -21,7 +21,7 @@ public class SetWindscreenWipers : MonoBehaviour {
 	
 	public void UpdateKnobPos(int ForceSetMode = -1)
 	{
-		if (ForceSetMode >= 0) this.CurMode = ForceSetMode;
+		if (ForceSetMode >= 0) { this.CurMode = ForceSetMode; UpdateWiperSpeed(); }
 		WiperDial.transform.localRotation = Quaternion.Euler(new Vector3(0,0,CurMode*90));
 	}
 	

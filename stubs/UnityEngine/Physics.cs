@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's physics, plainly: a Rigidbody integrates force, gravity, drag
-// and angular velocity each fixed step and honours its constraints; Physics.Raycast tests the
+// and angular velocity each fixed step and honours its constraints (a ConfigurableJoint's slerp
+// drive springs it back toward its first rotation); Physics.Raycast tests the
 // active box colliders as world-axis boxes, with layer masks; a WheelCollider is grounded when a
 // downward ray meets a collider within its radius and suspension, holds its body up there and
 // reports the hit's force (the body's weight and the speed into the ground that it stops).
@@ -57,6 +58,13 @@ namespace UnityEngine
 				velocity += accel * dt;
 				velocity *= 1f / (1f + drag * dt);
 				angularVelocity *= 1f / (1f + angularDrag * dt);
+				ConfigurableJoint joint = GetComponent<ConfigurableJoint>();
+				if (joint != null)	// its spring turns the body back toward the rotation it first had
+				{
+					if (joint.rest == null) joint.rest = transform.rotation;
+					Quaternion back = joint.rest.Value * Quaternion.Inverse(transform.rotation);
+					angularVelocity += new Vector3(back.x, back.y, back.z) * ((back.w < 0 ? -2 : 2) * joint.slerpDrive.positionSpring / mass * dt);
+				}
 				Constrain();
 				transform.position += velocity * dt;
 				float angle = angularVelocity.magnitude * dt * Mathf.Rad2Deg;
@@ -115,6 +123,9 @@ namespace UnityEngine
 
 	public class ConstantForce : Behaviour { public Vector3 force; }
 	public class FixedJoint : Component { }
+	// A joint to no other body whose slerp drive springs back toward its start rotation.
+	public class ConfigurableJoint : Component { public JointDrive slerpDrive; internal Quaternion? rest; }
+	public struct JointDrive { public float positionSpring; }
 
 	public class Collider : Component
 	{
