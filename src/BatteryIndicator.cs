@@ -98,7 +98,7 @@ public class BatteryIndicator : MonoBehaviour
 			unPauseCountdown -= ignoreTimescaleDeltaTime;
 			if (unPauseCountdown <= 0f)
 			{
-				StopBot();
+				StopBot(CurPriorityLevel);
 			}
 		}
 		if (isPaused && Time.timeScale > 0.1f)
@@ -299,7 +299,7 @@ public class BatteryIndicator : MonoBehaviour
 	public void StopAll()
 	{
 		StopTop();
-		StopBot();
+		StopBot(CurPriorityLevel);
 		unPauseCountdown = 0f;
 		isPaused = false;
 	}
