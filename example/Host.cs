@@ -22,6 +22,7 @@ public static class Host
 		foreach (GameObject go in AllObjects().Where(g => g.transform.parent == null)) Object.DestroyImmediate(go);
 		contacts.Clear();
 		Time.timeScale = 1;
+		Time.fixedDeltaTime = 0.02f;
 		if (!registered)
 		{
 			registered = true;

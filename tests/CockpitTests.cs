@@ -6,36 +6,23 @@ using Xunit;
 
 public class CockpitTests
 {
-	// A new player on level 1 with the given controls chosen; returns what the level's load printed.
-	static string Level(string controls = "Joystick")
-	{
-		Play.Start();
-		ControlHandler.isForward = true;	// a static: set as a new start of the app would have it
-		return Play.Run("click PlayButton", "click Level1", "click BriefFlyButton", "wait 5", "click Select" + controls + "Button", "click ControlsDoneButton");
-	}
 
-	// The known take-off: about 86 FT up, in the air.
-	static string TakeOff()
-	{
-		return Play.Run("click EngineToggle", "click door", "drag Throttle 0 100", "wait 6", "axis Vertical -1", "wait 2", "axis Vertical 0");
-	}
 
-	static GameObject Named(string name) { return Host.AllObjects().First(g => g.name == name); }
-	static bool Dark(string light) { return Named(light + "Light").renderer.enabled; }	// its renderer shows while the light is off
+	static bool Dark(string light) { return Play.Named(light + "Light").renderer.enabled; }	// its renderer shows while the light is off
 	static float Off(Quaternion q, float x, float y, float z) { return Quaternion.Angle(q, Quaternion.Euler(x, y, z)); }
 	static Motorcycle_Controller Plane { get { return Motorcycle_Controller.Instance; } }
 
 	[Fact]
 	public void SwitchesFlipLightAndTell()
 	{
-		string load = Level();
+		string load = Play.Level();
 		Assert.DoesNotContain("Seatbelt Indicator", load);	// set off at entry without a message
 		Assert.False(Plane.isSeatbeltOn);
 
 		Assert.Contains("Aircraft Door Locked", Play.Run("click door"));
 		Assert.True(Plane.isDoorLocked);
 		Assert.False(Dark("door"));
-		Assert.True(Off(Named("door").transform.localRotation, 0, -10, 0) < 0.1f);
+		Assert.True(Off(Play.Named("door").transform.localRotation, 0, -10, 0) < 0.1f);
 		string o = Play.Run("click seatbelts", "click coms", "click chatterToggle");
 		Assert.Contains("Passenger Seatbelt Indicator Light Enabled", o);
 		Assert.Contains("Voice Comms Radio Muted", o);
@@ -45,13 +32,13 @@ public class CockpitTests
 		Assert.Contains("Passenger Seatbelt Indicator Light Disabled", o);
 		Assert.Contains("Voice Comms Radio Unmuted", o);
 		Assert.True(Dark("seatbelts") && Dark("coms") && !Persistent.self.chatterMuted);
-		Assert.True(Off(Named("coms").transform.localRotation, 0, 20, 0) < 0.1f);
+		Assert.True(Off(Play.Named("coms").transform.localRotation, 0, 20, 0) < 0.1f);
 
 		// moving, the door stays locked
 		o = Play.Run("click EngineToggle", "drag Throttle 0 100", "wait 1", "click door");
 		Assert.Contains("The door is not safe to unlock right now!", o);
 		Assert.True(Plane.isDoorLocked);
-		Assert.True(Off(Named("door").transform.localRotation, 0, -10, 0) < 0.1f);
+		Assert.True(Off(Play.Named("door").transform.localRotation, 0, -10, 0) < 0.1f);
 
 		// the low-altitude light flashes with the gear up, and stops once it is down
 		Play.Run("drag Throttle 0 -200", "dragend Throttle", "click LandingGearLever", "wait 3.2");
@@ -66,16 +53,16 @@ public class CockpitTests
 	[Fact]
 	public void ButtonsPressInAndActOnRelease()
 	{
-		Level();
-		Vector3 at = Named("EngineToggle").transform.localPosition;
+		Play.Level();
+		Vector3 at = Play.Named("EngineToggle").transform.localPosition;
 		Play.Run("press EngineToggle");
-		Assert.Equal(at.z - 0.01f, Named("EngineToggle").transform.localPosition.z, 4);
+		Assert.Equal(at.z - 0.01f, Play.Named("EngineToggle").transform.localPosition.z, 4);
 		Assert.False(Persistent.self.engineStarted);
 		string o = Play.Run("release EngineToggle");
 		Assert.Contains("Engines Enabled", o);
 		Assert.Contains("♪ engine", o);
 		Assert.True(Persistent.self.engineStarted);
-		Assert.Equal(at, Named("EngineToggle").transform.localPosition);
+		Assert.Equal(at, Play.Named("EngineToggle").transform.localPosition);
 		Assert.Contains("Engines Disabled", Play.Run("click EngineToggle"));
 		CockpitManager.Instance.FuelLevel = 0;
 		Assert.Contains("The plane is completely out of fuel!", Play.Run("click EngineToggle"));
@@ -88,9 +75,9 @@ public class CockpitTests
 
 		Play.Run("click SwitchCam3");
 		Assert.Equal(3, DockToCameraPoint.Instance.CurActiveCam);
-		Assert.True((Camera.main.transform.position - Named("Dock3").transform.position).magnitude < 0.01f);
+		Assert.True((Camera.main.transform.position - Play.Named("Dock3").transform.position).magnitude < 0.01f);
 		Play.Run("click SwitchCam1");
-		Assert.Equal(Named("Dock1").transform.position, Named("CamFirstPerson").transform.position);
+		Assert.Equal(Play.Named("Dock1").transform.position, Play.Named("CamFirstPerson").transform.position);
 
 		o = Play.Run("press Coms", "wait 1");
 		Assert.Contains("♪ clip_pilot", o);
@@ -103,7 +90,7 @@ public class CockpitTests
 	[Fact]
 	public void ThrottleWaitsForEngineAndDoorThenMovesWithinItsTravel()
 	{
-		Level();
+		Play.Level();
 		Assert.Contains("Engine needs to be started and the cabin door needs to be locked", Play.Run("press Throttle", "release Throttle"));
 		Assert.Contains("The cabin door must be locked before", Play.Run("click EngineToggle", "press Throttle", "release Throttle"));
 		Assert.Contains("The engine must be started before", Play.Run("click EngineToggle", "click door", "press Throttle", "drag Throttle 0 50"));
@@ -119,7 +106,7 @@ public class CockpitTests
 	[Fact]
 	public void LandingGearLeverRaisesAndLowersTheGear()
 	{
-		Level();
+		Play.Level();
 		string o = Play.Run("click LandingGearLever", "click LandingGearLever");	// the second within 0.2 s
 		Assert.Contains("Landing Gear Raised", o);
 		Assert.Contains("♪ clip_gear_up", o);
@@ -139,7 +126,7 @@ public class CockpitTests
 	[Fact]
 	public void DrivingGearChangesOnlyOnTheGround()
 	{
-		Level();
+		Play.Level();
 		Play.Run("click DrivingGearLever");
 		Assert.False(ControlHandler.isForward);
 		Assert.Equal(1f, GearStick_DrivingGear3D.Instance.PercentMovement.x);
@@ -150,7 +137,7 @@ public class CockpitTests
 		Assert.Contains("GearButton: sprite gear_forwards", Play.Run("click GearButton"));
 		Assert.True(ControlHandler.isForward);
 
-		TakeOff();
+		Play.TakeOff();
 		Assert.False(Plane.onGround);
 		Assert.Contains("You can't change driving gear while not on the ground!", Play.Run("click DrivingGearLever"));
 		Assert.True(ControlHandler.isForward);
@@ -160,7 +147,7 @@ public class CockpitTests
 	[Fact]
 	public void FlightInputFromAxesJoystickAndTilt()
 	{
-		Level();
+		Play.Level();
 		Play.Run("axis Vertical 1", "axis Horizontal -1");
 		Assert.True(ControlHandler.upDown && ControlHandler.leftDown && !ControlHandler.downDown && !ControlHandler.rightDown);
 		Assert.Equal(1f, ControlHandler.vertAmount);
@@ -168,7 +155,7 @@ public class CockpitTests
 		Play.Run("axis Vertical 0", "axis Horizontal 0");
 		Assert.False(ControlHandler.upDown || ControlHandler.leftDown);
 
-		UIWidget thumb = Named("JoystickThumb").GetComponent<UIWidget>();
+		UIWidget thumb = Play.Named("JoystickThumb").GetComponent<UIWidget>();
 		Play.Run("drag Joystick 0 5");	// 0.1 of its travel: inside the dead zone
 		Assert.Equal(1f, thumb.alpha);
 		Assert.False(ControlHandler.upDown);
@@ -182,7 +169,7 @@ public class CockpitTests
 		Assert.True(thumb.alpha < 1f);
 		Assert.False(ControlHandler.upDown || ControlHandler.leftDown);
 
-		Level("Tilt");
+		Play.Level(controls: "Tilt");
 		Assert.True(Persistent.self.accelerometer);
 		Play.Run("tilt 0 -0.35 -0.94");	// tilted back: full up
 		Assert.True(ControlHandler.upDown);
@@ -198,12 +185,12 @@ public class CockpitTests
 	[Fact]
 	public void SeatbeltButtonSwapsAndIsOffWhenShownAgain()
 	{
-		Level();
+		Play.Level();
 		string o = Play.Run("click SeatbeltButton");
 		Assert.Contains("SeatbeltButton: sprite seatbelt_icon_active", o);
 		Assert.Contains("SeatbeltLabel: \"Seatbelts ON\"", o);
 		Assert.Contains("♪ clip_seatbelt", o);
-		UILabel label = Named("SeatbeltLabel").GetComponent<UILabel>();
+		UILabel label = Play.Named("SeatbeltLabel").GetComponent<UILabel>();
 		Assert.Equal(new Color(0, 1, 0), label.color);
 		o = Play.Run("click SeatbeltButton");
 		Assert.Contains("SeatbeltLabel: \"Seatbelts OFF\"", o);
@@ -218,8 +205,8 @@ public class CockpitTests
 	[Fact]
 	public void WipersSweepEveryThreeSecondsUntilTurnedOff()
 	{
-		Level();
-		Transform knob = Named("WiperKnob").transform, wiper = Named("WiperLeft").transform;
+		Play.Level();
+		Transform knob = Play.Named("WiperKnob").transform, wiper = Play.Named("WiperLeft").transform;
 		Assert.Contains("♪ clip_switch", Play.Run("click WiperKnob"));
 		Assert.True(Off(knob.localRotation, 0, 0, 90) < 0.1f);
 		Assert.Contains("♪ clip_windscreen", Play.Run("wait 0.6"));
@@ -249,17 +236,17 @@ public class CockpitTests
 		Assert.Equal(new Vector3(0, 30, -60), cam.position);
 		Assert.True(Off(cam.rotation, 15, 0, 0) < 0.1f);
 
-		Level();
-		TakeOff();
+		Play.Level();
+		Play.TakeOff();
 		Play.Run("axis Horizontal 1", "wait 1");
 		cam = Camera.main.transform;
 		Transform body = Plane.body.transform;
 		Assert.True(Mathf.Abs(Plane.fixDegrees(body.eulerAngles.z)) > 5f, "rolled " + body.eulerAngles);
-		Assert.True((cam.position - Named("CamFirstPerson").transform.position).magnitude < 0.01f, "behind by " + (cam.position - Named("CamFirstPerson").transform.position));
+		Assert.True((cam.position - Play.Named("CamFirstPerson").transform.position).magnitude < 0.01f, "behind by " + (cam.position - Play.Named("CamFirstPerson").transform.position));
 		Assert.True(Quaternion.Angle(cam.rotation, body.rotation) < 0.1f);
-		Assert.InRange(Quaternion.Angle(Named("CockpitCamera").transform.localRotation, Quaternion.identity), 1f, 15f);	// sways, not spins
+		Assert.InRange(Quaternion.Angle(Play.Named("CockpitCamera").transform.localRotation, Quaternion.identity), 1f, 15f);	// sways, not spins
 		Play.Run("axis Horizontal 0", "wait 2");
 		Quaternion toGoal = Quaternion.LookRotation(Persistent.self.goalPosition - body.position) * Quaternion.Inverse(body.rotation);
-		Assert.True(Quaternion.Angle(Named("GPSArrow").transform.rotation, toGoal) < 5f, "arrow " + Named("GPSArrow").transform.rotation.eulerAngles + " to the goal " + toGoal.eulerAngles);
+		Assert.True(Quaternion.Angle(Play.Named("GPSArrow").transform.rotation, toGoal) < 5f, "arrow " + Play.Named("GPSArrow").transform.rotation.eulerAngles + " to the goal " + toGoal.eulerAngles);
 	}
 }

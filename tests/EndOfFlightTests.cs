@@ -7,28 +7,18 @@ using Xunit;
 
 public class EndOfFlightTests
 {
-	// A new player (or one at highest level `unlocked`) on the level's first frames, joystick chosen.
-	static string Level(int level = 1, int unlocked = 1)
-	{
-		Play.Start();
-		ControlHandler.isForward = true;	// a static: set as a new start of the app would have it
-		if (unlocked > 1) PlayerPrefs.SetInt("HighestUnlockedLevel", unlocked);
-		return Play.Run("click PlayButton", "click Level" + level, "click BriefFlyButton", "wait 8", "click SelectJoystickButton", "click ControlsDoneButton");
-	}
 
-	static string TakeOff() { return Play.Run("click EngineToggle", "click door", "drag Throttle 0 100", "dragend Throttle", "wait 6", "axis Vertical -1", "wait 2", "axis Vertical 0"); }
 
 	// From about 86 FT: throttle to 0.6 and a 1 s push give a gentle descent to the ground.
 	static string Descend() { return Play.Run("drag Throttle 0 -28", "axis Vertical 1", "wait 1", "axis Vertical 0", "wait 14"); }
 
-	static GameObject Named(string name) { return Host.AllObjects().First(g => g.name == name); }
 	static string Review() { return FlightReview.Instance.ReviewLabel.text; }
 	static Motorcycle_Controller Plane { get { return Motorcycle_Controller.Instance; } }
 
 	[Fact]
 	public void GroundAtSpeedCrashesAndFails()
 	{
-		Level();
+		Play.Level();
 		string o = Play.Run("touch Ground", "touch IgnorePlane", "touch Finish", "touch HoopTrigger");
 		Assert.DoesNotContain("Level Failed", o);
 		Assert.False(Plane.crashed);
@@ -37,7 +27,7 @@ public class EndOfFlightTests
 		Assert.Contains("♪ clip_crash_2", o);
 		Assert.Contains("GoogleAnalytics screen: Level Failed: 1", o);
 		Assert.True(Plane.crashed);
-		Assert.True(Named("FailScreen").activeSelf);
+		Assert.True(Play.Named("FailScreen").activeSelf);
 		Assert.StartsWith("You crashed! Be cautious of objects and terrain!", Review());
 		Assert.Contains("You didn't take off!", Review());
 	}
@@ -45,7 +35,7 @@ public class EndOfFlightTests
 	[Fact]
 	public void WaterCrashIsReportedWithItsSound()
 	{
-		Level();
+		Play.Level();
 		string o = Play.Run("touch Water");
 		Assert.Contains("GoogleAnalytics event: Hit Water / Level 1 (Joystick)", o);
 		Assert.Contains("♪ clip_crash_water", o);
@@ -56,13 +46,13 @@ public class EndOfFlightTests
 	[Fact]
 	public void FailScreenTellsOutOfFuelAndOutOfBounds()
 	{
-		Level();
+		Play.Level();
 		CockpitManager.Instance.FuelLevel = 0.002f;	// a tank all but burnt (a full one lasts minutes)
 		Assert.Contains("You're out of fuel!", Play.Run("click EngineToggle", "click door", "drag Throttle 0 100", "wait 1"));
 		Play.Run("touch Building");
 		Assert.StartsWith("[FF0000]You ran out of fuel and crashed![-]", Review());
 
-		Level();
+		Play.Level();
 		Assert.DoesNotContain("Level Failed", Play.Run("touch OOBTrigger", "wait 9.8"));
 		Assert.Contains("Level Failed: 1", Play.Run("wait 0.4"));
 		Assert.StartsWith("You left the map boundaries!", Review());
@@ -71,8 +61,8 @@ public class EndOfFlightTests
 	[Fact]
 	public void TouchdownTooHardForRaisedGearFailsWithItsReason()
 	{
-		Level();
-		TakeOff();
+		Play.Level();
+		Play.TakeOff();
 		Play.Run("click LandingGearLever");
 		string o = Descend();	// the touchdown that the pass below makes with the gear down
 		Assert.Contains("Landed too hard", o);
@@ -83,7 +73,7 @@ public class EndOfFlightTests
 	[Fact]
 	public void LandedWithEnginesOffPassesTheLevel()
 	{
-		Level(2, unlocked: 2);
+		Play.Level(2);
 		string o = Play.Run("click EngineToggle", "click door", "touch LandingTrigger", "wait 3.5");
 		Assert.Contains("Stop the engines to end the level!", o);
 		Assert.DoesNotContain("Level Passed", o);
@@ -92,16 +82,16 @@ public class EndOfFlightTests
 		Assert.Contains("GoogleAnalytics screen: Level Passed: 2", o);
 		Assert.True(BodyTrigger.finish);	// the plane is no longer flown
 		Assert.Equal(3, PlayerPrefs.GetInt("HighestUnlockedLevel"));
-		Assert.True(Named("WinScreen").activeSelf);
+		Assert.True(Play.Named("WinScreen").activeSelf);
 		Assert.Contains("Brief for level 3", Play.Run("click NextButton"));
-		Assert.False(Named("WinScreen").activeSelf);
+		Assert.False(Play.Named("WinScreen").activeSelf);
 	}
 
 	[Fact]
 	public void PilotReportRatesTheFlightAndTheLevelSelectShowsIt()
 	{
-		Level();
-		TakeOff();
+		Play.Level();
+		Play.TakeOff();
 		Descend();
 		string o = Play.Run("drag Throttle 0 -100", "touch LandingTrigger", "click EngineToggle", "wait 4");
 		Assert.Contains("Level Passed: 1", o);
@@ -129,7 +119,7 @@ public class EndOfFlightTests
 	[InlineData("key Escape", "key Escape")]
 	public void PauseStopsTheGameUntilItsTweensHaveGone(string pause, string resume)
 	{
-		Level();
+		Play.Level();
 		Play.Run("click EngineToggle", "click door", "drag Throttle 0 100", "wait 1");
 		Assert.Contains("PauseTitle: \"Paused\"", Play.Run(pause));
 		Vector3 at = Plane.body.transform.position;
@@ -142,20 +132,20 @@ public class EndOfFlightTests
 		Assert.True(Persistent.self.paused);	// the tweens are still going out
 		Assert.Contains("- PauseTitle", Play.Run("wait 0.4"));
 		Assert.False(Persistent.self.paused);
-		Assert.False(Named("PauseScreenContainer").activeSelf);
+		Assert.False(Play.Named("PauseScreenContainer").activeSelf);
 		Assert.NotEqual(at, Plane.body.transform.position);
 	}
 
 	[Fact]
 	public void RestartAndExitClearTheFlight()
 	{
-		Level();
+		Play.Level();
 		Play.Run("click EngineToggle", "click door", "drag Throttle 0 100", "wait 3", "touch Ground");
 		string o = Play.Run("click RestartButton");
 		Assert.Contains("GoogleAnalytics event: Level Restarts / Level 1", o);
 		Assert.Contains("Brief for level 1", o);
-		Assert.False(Named("FailScreen").activeSelf);
-		Assert.False(Named("door").GetComponent<SwitchHandler>().IsFlicked);	// unlocked, though the crash was at speed
+		Assert.False(Play.Named("FailScreen").activeSelf);
+		Assert.False(Play.Named("door").GetComponent<SwitchHandler>().IsFlicked);	// unlocked, though the crash was at speed
 		Assert.Equal(0f, Lever_3DNGUI.Instance.PercentMovement.y);
 
 		o = Play.Run("click BriefFlyButton", "wait 8", "click PauseButton", "click ExitButton", "wait 0.5");
@@ -167,7 +157,7 @@ public class EndOfFlightTests
 	[Fact]
 	public void PauseRestartWantsAnInterstitialEveryFifthTime()
 	{
-		Level();
+		Play.Level();
 		for (int i = 1; i <= 5; i++)
 		{
 			Play.Run("click PauseButton", "click PauseRestartButton", "wait 0.5");
@@ -179,7 +169,7 @@ public class EndOfFlightTests
 	[Fact]
 	public void LastLevelShowsItsScreenAndGoesBackToTheMenu()
 	{
-		Level(20, unlocked: 20);
+		Play.Level(20);
 		Assert.Contains("LastWinTitle: \"All levels complete!\"", Play.Run("touch LandingTrigger"));
 		Assert.Equal(21, PlayerPrefs.GetInt("HighestUnlockedLevel"));
 		string o = Play.Run("click IntroButton");
@@ -192,7 +182,7 @@ public class EndOfFlightTests
 	{
 		foreach (string f in new[] { "sources", "chatterSources" })	// statics: empty, as a new start of the app has them
 			typeof(SoundHandler).GetField(f, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		Level();
+		Play.Level();
 		AudioSource[] all = SoundHandler.self.GetComponents<AudioSource>();
 		Assert.Equal(31, all.Length);
 		Assert.Equal(3, all.Count(a => a.clip.name.StartsWith("chatter") && a.volume == 0.3f));

@@ -12,22 +12,7 @@ public class FlightTests
 	// The plane moved to a height above and a distance short of the goal, as a long flight would bring it.
 	static void Put(float up, float back) { Plane.setPlanePosition(Persistent.self.goalPosition + new Vector3(0, up, -back), Quaternion.identity); }
 
-	// A new player on the given level (unlocked as the highest), joystick chosen; what loading printed.
-	static string Enter(int level = 1, int seed = 0)
-	{
-		Play.Start();
-		ControlHandler.isForward = true;	// a static: as a new start of the app has it
-		if (level > 1) { PlayerPrefs.SetInt("HighestUnlockedLevel", level); Play.Start(keepPrefs: true); }
-		if (seed != 0) UnityEngine.Random.seed = seed;
-		Player.SetAxis("Vertical", 0);	// held input outlives a start of the app here
-		Player.SetAxis("Horizontal", 0);
-		return Run("click PlayButton", "click Level" + level, "click BriefFlyButton", "wait 6", "click SelectJoystickButton", "click ControlsDoneButton");
-	}
 
-	static string TakeOff()
-	{
-		return Run("click EngineToggle", "click door", "drag Throttle 0 100", "dragend Throttle", "wait 6", "axis Vertical -1", "wait 1.5", "axis Vertical 0");
-	}
 
 	static string Last(string printed, string label) { return printed.Split('\n').Last(l => l.Contains(label + ": ")).Split('"')[1]; }
 	static float Z(GameObject go) { return go.transform.localEulerAngles.z; }
@@ -47,7 +32,7 @@ public class FlightTests
 	[Fact]
 	public void FuelIsTheFlightPlusTheFreeDistanceBurnsWithThrottleAndRunsOut()
 	{
-		Enter();
+		Play.Level();
 		CockpitManager c = CockpitManager.Instance;
 		Assert.Equal((11100f + 6000f) / 35750f, c.FuelLevel, 3);	// level 1: 11100 m to go, 6000 free
 		Run("click EngineToggle", "click door", "drag Throttle 0 100", "dragend Throttle");
@@ -69,7 +54,7 @@ public class FlightTests
 	[Fact]
 	public void ThePlaneRollsClimbsTurnsAndTouchesDownOnItsBelly()
 	{
-		string load = Enter();
+		string load = Play.Level();
 		Assert.Equal("GROUNDED", Last(load, "DisplayAlt"));
 		Assert.Equal("11100 M", Last(load, "DistanceFromDest"));
 		string roll = Run("click EngineToggle", "click door", "drag Throttle 0 100", "dragend Throttle", "wait 6");
@@ -94,8 +79,8 @@ public class FlightTests
 	[Fact]
 	public void LowWithTheGearUpWarnsUntilItIsLoweredAndTheHillAheadWarns()
 	{
-		Enter();
-		TakeOff();
+		Play.Level();
+		Play.TakeOff(1.5f);
 		string low = Run("drag Throttle 0 -30", "click LandingGearLever", "wait 3.5");
 		Assert.Contains("Low Altitude! (Pull up", low);
 		Assert.Contains("♪ clip_pullup", low);
@@ -113,7 +98,7 @@ public class FlightTests
 	[Fact]
 	public void TooHighWarnsOfCabinPressureAndADiveWarnsOfDropping()
 	{
-		Enter();
+		Play.Level();
 		Run("click EngineToggle", "click door", "drag Throttle 0 100", "dragend Throttle", "wait 6", "axis Vertical -1", "wait 2",
 			"click LandingGearLever", "axis Horizontal -1", "wait 4", "axis Horizontal 0");	// turned away, so the approach comes later
 		string high = Run("wait 15");
@@ -128,8 +113,8 @@ public class FlightTests
 	[Fact]
 	public void GaugesFollowThePlaneAndTheDistanceTellsOfTheApproach()
 	{
-		Enter();
-		TakeOff();
+		Play.Level();
+		Play.TakeOff(1.5f);
 		Run("wait 1", "drag Throttle 0 -30", "axis Vertical 1", "wait 0.4", "axis Vertical 0", "axis Horizontal 1", "wait 1", "axis Horizontal 0", "wait 3");
 		CockpitManager c = CockpitManager.Instance;
 		Assert.True(Near(Z(c.Altimeter_long), Plane.altitude * 1.44f) < 2);
@@ -153,7 +138,7 @@ public class FlightTests
 	[Fact]
 	public void LevelOneHintsStepOnAsEachIsDone()
 	{
-		Assert.Contains("We're flying to the nearby island", Enter());
+		Assert.Contains("We're flying to the nearby island", Play.Level());
 		Assert.Contains("Tap the ignition to start the plane engines.", Run("wait 5"));
 		Assert.Contains("activate the cabin door lock.", Run("click EngineToggle", "wait 0.5"));
 		Assert.Contains("Slide the engine throttle upwards.", Run("click door", "wait 0.5"));
@@ -171,33 +156,32 @@ public class FlightTests
 	[Fact]
 	public void LaterLevelsRunTheirOwnHints()
 	{
-		Assert.Contains("Use what you've learned", Enter(2));
+		Assert.Contains("Use what you've learned", Play.Level(2));
 		Assert.Contains("You're now using [FF0000]Joystick[-] controls!", Run("click EngineToggle", "click door", "drag Throttle 0 10", "wait 1"));
 		string still = Run("wait 19");
 		Assert.Contains("Tap the seatbelt light now!", still);
 		Assert.Contains("20s takeoff level 2", still);
-		Assert.Contains("buttons switch between camera viewpoints", Enter(3) + Run("wait 5"));
-		Assert.Contains("The plane is not facing the runway", Enter(4));
-		Assert.Contains("You're now using [FF0000]Joystick[-] controls!", Enter(5));
+		Assert.Contains("buttons switch between camera viewpoints", Play.Level(3) + Run("wait 5"));
+		Assert.Contains("The plane is not facing the runway", Play.Level(4));
+		Assert.Contains("You're now using [FF0000]Joystick[-] controls!", Play.Level(5));
 	}
 
 	[Fact]
 	public void OnTheGroundOutsideTheLandingAreaOrPastTheRunwayHintsTurnBack()
 	{
-		Enter();
+		Play.Level();
 		Put(300, 7400);	// flying in
 		Run("wait 6");
 		Put(1.52f, 7000);	// down short of the runway
 		Assert.Contains("You are not in the landing area!", Run("wait 0.5"));
 		Assert.Contains("The plane is not facing the runway", Run("touch MissedRunway", "wait 1"));
 		Assert.Contains("Switch to camera 3", Run("click DrivingGearLever", "wait 1"));
-		ControlHandler.isForward = true;
 	}
 
 	[Fact]
 	public void EachLevelSetsItsWeatherAndHeavyRainBringsThunderAndLightning()
 	{
-		Enter(3);
+		Play.Level(3);
 		WeatherManager w = WeatherManager.Instance;
 		Assert.True(w.RainWorld.enableEmission && w.RainSplashController.enableEmission);
 		Assert.Equal(1000, w.RainWorld.emissionRate, 3);
@@ -209,7 +193,7 @@ public class FlightTests
 		weatherConditions.Instance.setWeather();
 		Assert.Equal(600, weatherConditions.Instance.SnowEffect.maxParticles);
 
-		Enter(4, seed: 4);	// a strike soon after the level loads
+		Play.Level(4, seed: 4);	// a strike soon after the level loads
 		w = WeatherManager.Instance;
 		string o = "";
 		for (int i = 0; i < 3000 && !w.Lightning.enableEmission; i++) o += Run("wait 0.02");
@@ -230,7 +214,7 @@ public class FlightTests
 	[Fact]
 	public void LeavingTheGameAreaCountsDownAndFailsTheLevel()
 	{
-		Enter();
+		Play.Level();
 		Assert.Contains("Leaving game area! Turn back (10)", Run("touch OOBTrigger", "wait 0.1"));
 		Assert.Contains("Leaving game area! Turn back (7)", Run("wait 2.5"));
 		Run("leave OOBTrigger", "wait 0.5");
@@ -243,7 +227,7 @@ public class FlightTests
 	[Fact]
 	public void TheMessageBoardKeepsPrioritiesHidesPausesAndAnimates()
 	{
-		Enter();
+		Play.Level();
 		BatteryIndicator b = BatteryIndicator.Instance;
 		b.DisplayMsg("up top", true);
 		b.DisplayMsg("high", false, false, 0, 10);

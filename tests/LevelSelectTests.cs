@@ -6,7 +6,6 @@ using Xunit;
 
 public class LevelSelectTests
 {
-	static GameObject Obj(string name) { return Host.AllObjects().First(g => g.name == name); }
 	static float LogbookY() { return Menu_LevelSelect_NGUI.Instance.LogBookContainer.transform.localPosition.y; }
 
 	[Fact]
@@ -141,7 +140,7 @@ public class LevelSelectTests
 		string select = Play.Run("click PlayButton");
 		Assert.Contains("AdMob: load banner SmartBanner at Bottom, shown at once", select);
 		Assert.Contains("AdMob: show banner", select);
-		Assert.Equal(-50, Obj("BannerSpace").GetComponent<UIWidget>().bottomAnchor.absolute);
+		Assert.Equal(-50, Play.Named("BannerSpace").GetComponent<UIWidget>().bottomAnchor.absolute);
 		Assert.Contains("AdMob: show banner", Play.Run("click Level1"));
 		Assert.Contains("AdMob: hide banner", Play.Run("click BriefFlyButton"));
 		try
@@ -149,7 +148,7 @@ public class LevelSelectTests
 			JarLoader.Density = 0;
 			Play.Start();
 			Assert.Contains("DPI checks failed! Falling back to default!", Play.Run("click PlayButton"));
-			Assert.Equal(-110, Obj("BannerSpace").GetComponent<UIWidget>().bottomAnchor.absolute);
+			Assert.Equal(-110, Play.Named("BannerSpace").GetComponent<UIWidget>().bottomAnchor.absolute);
 		}
 		finally { JarLoader.Density = float.NaN; }
 	}
@@ -158,7 +157,7 @@ public class LevelSelectTests
 	public void ACrossPromotionBannerShowsItsSetMovesOnAfterAResetAndOpensItsLink()
 	{
 		Play.Start();
-		UITexture main = Obj("MainBanner").GetComponent<UITexture>();
+		UITexture main = Play.Named("MainBanner").GetComponent<UITexture>();
 		Assert.Equal("banner1", main.mainTexture.name);
 		string click = Play.Run("click MainBanner");
 		Assert.Contains("Application.OpenURL: https://play.google.com/store/apps/details?id=com.example.othergame1", click);
@@ -166,7 +165,7 @@ public class LevelSelectTests
 		Play.Run("click PlayButton", "click BackToMenuButton", "wait 0.1");
 		Assert.Equal("banner2", main.mainTexture.name);
 		Assert.Contains("othergame1", Play.Run("key Escape", "wait 0.02", "click BackscreenBanner"));
-		Assert.Equal("banner1", Obj("BackscreenBanner").GetComponent<UITexture>().mainTexture.name);
+		Assert.Equal("banner1", Play.Named("BackscreenBanner").GetComponent<UITexture>().mainTexture.name);
 		string id = PlayerPrefs.GetString("DeviceID");
 		Play.Start(keepPrefs: true);
 		Assert.Equal(id, PlayerPrefs.GetString("DeviceID"));

@@ -8,7 +8,6 @@ using Xunit;
 
 public class MenuTests
 {
-	static GameObject Obj(string name) { return Player.AllObjects().First(g => g.name == name); }
 
 	static string Fly() { return Play.Run("click PlayButton", "click Level1", "click BriefFlyButton", "wait 5"); }
 
@@ -19,7 +18,7 @@ public class MenuTests
 		Assert.Contains("Total App Launches / Clients / CLIENT_ID / 1", first);
 		Assert.Contains("Loading.. (", first);
 		Assert.Contains("PlayButton: \"Play\"", first);
-		Assert.True(Obj("MainMenu").activeInHierarchy);
+		Assert.True(Play.Named("MainMenu").activeInHierarchy);
 		Assert.Contains("Total App Launches / Clients / CLIENT_ID / 2", Play.Start(keepPrefs: true));
 		Assert.Equal(2, PlayerPrefs.GetInt("TotalLaunches"));
 	}
@@ -31,8 +30,8 @@ public class MenuTests
 		string s = Play.Run("click PlayButton");
 		Assert.Contains("new java.lang.String(\"Don't forget to rate this game if you enjoy it!\")", s);
 		Assert.Contains("android.widget.Toast.makeText().show()", s);
-		Assert.False(Obj("MainMenu").activeSelf);
-		Assert.True(Obj("LevelSelect").activeInHierarchy);
+		Assert.False(Play.Named("MainMenu").activeSelf);
+		Assert.True(Play.Named("LevelSelect").activeInHierarchy);
 	}
 
 	[Fact]
@@ -40,11 +39,11 @@ public class MenuTests
 	{
 		Play.Start();
 		Assert.Contains("AdMob: hide banner (True)", Play.Run("click OptionsButton", "wait 0.5"));
-		Assert.Equal(Vector3.one, Obj("Options").transform.localScale);
+		Assert.Equal(Vector3.one, Play.Named("Options").transform.localScale);
 		Assert.Contains("AdMob: show banner", Play.Run("click CloseOptionsButton"));
-		Assert.True(Obj("Options").activeSelf);
+		Assert.True(Play.Named("Options").activeSelf);
 		Play.Run("wait 0.5");
-		Assert.False(Obj("Options").activeSelf);
+		Assert.False(Play.Named("Options").activeSelf);
 	}
 
 	[Fact]
@@ -53,7 +52,7 @@ public class MenuTests
 		Play.Start();
 		Fly();
 		Assert.Contains("[CD191F]Disabled![-]", Play.Run("key Escape", "click PauseOptionsButton", "slide SoundSlider 0"));
-		AudioSource[] sources = Obj("SoundHandler").GetComponents<AudioSource>();
+		AudioSource[] sources = Play.Named("SoundHandler").GetComponents<AudioSource>();
 		Assert.NotEmpty(sources);
 		Assert.All(sources, a => Assert.True(a.mute));
 		Assert.True(Motorcycle_Controller.Instance.engineSource.mute && Motorcycle_Controller.Instance.windSource.mute);
@@ -112,14 +111,14 @@ public class MenuTests
 		Assert.Contains("Backscreen / Opened backscreen / Main Menu", open);
 		Assert.Contains("AdMob: hide banner (True)", open);
 		Play.Run("click PlayButton");
-		Assert.True(Obj("MainMenu").activeSelf);
+		Assert.True(Play.Named("MainMenu").activeSelf);
 		Assert.Contains("Return to game (Hardware btn)", Play.Run("key Escape"));
-		Assert.False(Obj("Backscreen").activeSelf);
+		Assert.False(Play.Named("Backscreen").activeSelf);
 
 		Play.Run("click PlayButton");
 		Assert.Contains("Opened backscreen / Level Selection", Play.Run("key Escape"));
 		Assert.Contains("Backscreen / Return to game /", Play.Run("click BackscreenNo"));
-		Assert.False(Obj("Backscreen").activeSelf);
+		Assert.False(Play.Named("Backscreen").activeSelf);
 		Play.Run("key Escape");
 		Assert.Contains("Application.OpenURL: https://play.google.com/store/apps/details?id=" + GoogleAnalytics.Instance.BundleID, Play.Run("click BackscreenRate"));
 		Assert.Contains("Application.Quit", Play.Run("click BackscreenYes"));
@@ -131,9 +130,9 @@ public class MenuTests
 		Play.Start();
 		Fly();
 		Assert.DoesNotContain("Backscreen", Play.Run("key Escape"));
-		Assert.True(Obj("PauseScreenContainer").activeSelf && Persistent.self.paused);
+		Assert.True(Play.Named("PauseScreenContainer").activeSelf && Persistent.self.paused);
 		Play.Run("key Escape", "wait 1");
-		Assert.False(Obj("PauseScreenContainer").activeSelf || Persistent.self.paused);
+		Assert.False(Play.Named("PauseScreenContainer").activeSelf || Persistent.self.paused);
 	}
 
 	[Fact]
@@ -152,7 +151,7 @@ public class MenuTests
 	{
 		Play.Start();
 		Assert.Contains("- PopupText", Play.Run("click SkipMessageButton"));
-		Assert.False(Obj("MessagePopup").activeSelf);
+		Assert.False(Play.Named("MessagePopup").activeSelf);
 	}
 
 	[Fact]
@@ -167,7 +166,7 @@ public class MenuTests
 		AskDialog.Instance.ShowDialog("Sure?", 8);
 		Play.Run("click DialogNo");
 		Assert.Equal(new[] { (7, true), (8, false) }, answers);
-		Assert.False(Obj("DialogGroup").activeSelf);
+		Assert.False(Play.Named("DialogGroup").activeSelf);
 		Assert.Equal("", AskDialog.Instance.DialogMessage.text);
 	}
 }

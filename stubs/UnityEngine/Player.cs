@@ -62,6 +62,7 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			Time.frameCount++;
 			fixedAccumulator += Time.deltaTime;
+			StartNew();
 			while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
 			{
 				fixedAccumulator -= Time.fixedDeltaTime;
@@ -70,8 +71,7 @@ namespace UnityEngine
 				Physics.Step(Time.fixedDeltaTime);
 				Resume(o => o is WaitForFixedUpdate);
 			}
-			foreach (MonoBehaviour mb in Running())
-				if (!mb.started && mb.enabled && mb.gameObject.activeInHierarchy) { mb.started = true; Call(mb, "Start", null); }
+			StartNew();
 			Broadcast("Update");
 			Resume(o => o == null || o is WaitForSeconds || o is AsyncOperation || o is WWW || o is Coroutine);
 			Broadcast("LateUpdate");
@@ -130,6 +130,13 @@ namespace UnityEngine
 					foreach (Component c in go.components)
 						if (c is MonoBehaviour && ((MonoBehaviour)c).enabled && c.awoken && !c.destroyed) l.Add((MonoBehaviour)c);
 			return l;
+		}
+
+		// Start runs once, before a behaviour's first FixedUpdate or Update, whichever comes first.
+		static void StartNew()
+		{
+			foreach (MonoBehaviour mb in Running())
+				if (!mb.started && mb.enabled && mb.gameObject.activeInHierarchy) { mb.started = true; Call(mb, "Start", null); }
 		}
 
 		static void Broadcast(string method)
