@@ -41,13 +41,6 @@ namespace UnityEngine
 			GameObject go = obj as GameObject ?? (obj is Component ? ((Component)obj).gameObject : null);
 			if (go != null) go.transform.root.gameObject.keepOnLoad = true;
 		}
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			foreach (GameObject go in Player.AllObjects())
-				foreach (Component c in go.components)
-					if (c is T && go.activeInHierarchy) return (T)(object)c;
-			return null;
-		}
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
@@ -170,13 +163,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			foreach (GameObject go in Player.AllObjects()) if (go.tag == tag && go.activeInHierarchy) return go;
-			return null;
-		}
-		public bool CompareTag(string t) { return tag == t; }
 
 		// Unity 4's shortcuts
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
@@ -210,7 +196,6 @@ namespace UnityEngine
 		public void SendMessage(string method) { gameObject.SendMessage(method); }
 		public void SendMessage(string method, object value) { gameObject.SendMessage(method, value); }
 		public void SendMessage(string method, object value, SendMessageOptions o) { gameObject.SendMessage(method, value, o); }
-		public bool CompareTag(string t) { return gameObject.tag == t; }
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
 		public Collider collider { get { return gameObject.collider; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
@@ -236,13 +221,11 @@ namespace UnityEngine
 				if (awoken && gameObject.activeInHierarchy && !destroyed) Player.Call(this, value ? "OnEnable" : "OnDisable", null);
 			}
 		}
-		public bool isActiveAndEnabled { get { return enabledValue && gameObject.activeInHierarchy; } }
 	}
 
 	public class YieldInstruction { }
 	public class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
 	public class WaitForEndOfFrame : YieldInstruction { }
-	public class WaitForFixedUpdate : YieldInstruction { }
 	public class AsyncOperation : YieldInstruction
 	{
 		internal float progressValue;

@@ -69,7 +69,6 @@ namespace UnityEngine
 				Time.fixedTime += Time.fixedDeltaTime;
 				Broadcast("FixedUpdate");
 				Physics.Step(Time.fixedDeltaTime);
-				Resume(o => o is WaitForFixedUpdate);
 			}
 			StartNew();
 			Broadcast("Update");

@@ -8,10 +8,8 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	public class Texture : Object { }
-	public class Texture2D : Texture { public Texture2D(int width, int height) { } }
 	public class Font : Object { }
 	public class Flare : Object { }
-	public class Shader : Object { }
 
 	public class Material : Object
 	{
@@ -135,7 +133,6 @@ namespace UnityEngine
 		public float minEmission, maxEmission, minSize = 1, maxSize = 1, minEnergy = 1, maxEnergy = 1;
 		Particle[] kept = new Particle[0];
 		public Particle[] particles { get { return (Particle[])kept.Clone(); } set { kept = (Particle[])value.Clone(); } }
-		public int particleCount { get { return kept.Length; } }
 		public void Emit(int count)
 		{
 			Particle[] more = new Particle[kept.Length + count];
@@ -144,7 +141,6 @@ namespace UnityEngine
 				more[i] = new Particle { position = transform.position, size = Random.Range(minSize, maxSize), energy = maxEnergy, startEnergy = maxEnergy, color = Color.white };
 			kept = more;
 		}
-		public void ClearParticles() { kept = new Particle[0]; }
 	}
 
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
@@ -201,6 +197,5 @@ namespace UnityEngine
 		internal override void EngineAwake() { if (playOnAwake && clip != null) playing = true; }
 		public void Play() { playing = true; if (clip != null) Player.SoundStarted(this); }
 		public void Stop() { playing = false; }
-		public void PlayOneShot(AudioClip c) { if (c != null) Player.SoundStarted(this); }
 	}
 }

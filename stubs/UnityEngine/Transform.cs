@@ -35,8 +35,6 @@ namespace UnityEngine
 			else if (!gameObject.isAsset) Player.roots.Add(gameObject);
 			if (was != gameObject.activeInHierarchy && gameObject.inScene) Player.ActiveChanged(gameObject, !was);
 		}
-		public void SetParent(Transform p) { parent = p; }
-		public void SetParent(Transform p, bool worldPositionStays) { if (worldPositionStays) parent = p; else SetParentKeepLocal(p); }
 		public Transform root { get { return parentValue == null ? this : parentValue.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int i) { return children[i]; }
