@@ -279,8 +279,12 @@ static class Menus
 		S.Add<UIButton>(Btn("DialogNo", group, "No", null), b => b.onClick.Add(new EventDelegate(ask.NoClick)));
 	}
 
-	// Everything of these screens is wired in Build; the joystick is World's, under "JoystickOverlay".
-	public static void Wire() { }
+	// The board's callers are all in flight and its arrows point at the instruments: it shows and
+	// hides with "Cockpit". The joystick is World's, under "JoystickOverlay".
+	public static void Wire()
+	{
+		S.Named("MessageBoard").transform.parent = S.Named("Cockpit").transform;
+	}
 
 	/// <summary>A button with its caption and, when flag is given, a MenuButton_NGUI set by it.</summary>
 	static GameObject Btn(string name, GameObject parent, string text, Action<MenuButton_NGUI> flag)

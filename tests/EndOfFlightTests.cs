@@ -147,11 +147,20 @@ public class EndOfFlightTests
 		Assert.False(Play.Named("FailScreen").activeSelf);
 		Assert.False(Play.Named("door").GetComponent<SwitchHandler>().IsFlicked);	// unlocked, though the crash was at speed
 		Assert.Equal(0f, Lever_3DNGUI.Instance.PercentMovement.y);
+		NoBoardMessageOnScreen();	// the switches clearMe sets off post theirs: the board hides with the cockpit
 
 		o = Play.Run("click BriefFlyButton", "wait 8", "click PauseButton", "click ExitButton", "wait 0.5");
 		Assert.Contains("Back to mainmenu", o);
 		Assert.Contains("MainTitle: \"Main Menu\"", o);
 		Assert.False(Persistent.self.paused);
+		NoBoardMessageOnScreen();
+	}
+
+	static void NoBoardMessageOnScreen()
+	{
+		string screen = Play.Run("screen");
+		Assert.DoesNotContain("TopMessage", screen);
+		Assert.DoesNotContain("BottomMessage", screen);
 	}
 
 	[Fact]
