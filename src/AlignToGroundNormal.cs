@@ -45,18 +45,18 @@ public class AlignToGroundNormal : MonoBehaviour {
 			// Raycast down to get the normals 
 			RaycastHit centerLeftBackHit;
 			// Each corner ray starts one unit above its corner so ground level with the corner is
-			// still hit. A miss leaves a default hit with point at the origin and distance 0.
-			Physics.
-			Raycast(centerLeftBack + Vector3.up, Vector3.down, out centerLeftBackHit);
+			// still hit. A corner with no ground below it takes the corner itself as its point.
+			if (!Physics.
+			Raycast(centerLeftBack + Vector3.up, Vector3.down, out centerLeftBackHit)) centerLeftBackHit.point = centerLeftBack;
 			RaycastHit centerRightBackHit;
-			Physics.
-			Raycast(centerRightBack + Vector3.up, Vector3.down, out centerRightBackHit);
+			if (!Physics.
+			Raycast(centerRightBack + Vector3.up, Vector3.down, out centerRightBackHit)) centerRightBackHit.point = centerRightBack;
 			RaycastHit centerLeftForwardHit;
-			Physics.
-			Raycast(centerLeftForward + Vector3.up, Vector3.down, out centerLeftForwardHit);
+			if (!Physics.
+			Raycast(centerLeftForward + Vector3.up, Vector3.down, out centerLeftForwardHit)) centerLeftForwardHit.point = centerLeftForward;
 			RaycastHit centerRightForwardHit;
-			Physics.
-			Raycast(centerRightForward + Vector3.up, Vector3.down, out centerRightForwardHit);
+			if (!Physics.
+			Raycast(centerRightForward + Vector3.up, Vector3.down, out centerRightForwardHit)) centerRightForwardHit.point = centerRightForward;
 			RaycastHit downHit;
 			Physics.
 			Raycast(MidPoint, Vector3.down, out downHit);

@@ -25,7 +25,7 @@ public class Backscreen_Handler : MonoBehaviour
                 break;
 
             case buttons.rate:
-                GoogleAnalytics.Instance.LogEvent("Backscreen", "Rate", string.Empty, 0);
+                if(GoogleAnalytics.Instance != null) GoogleAnalytics.Instance.LogEvent("Backscreen", "Rate", string.Empty, 0);
                 // Opens the game store page for feedback
                 if(GoogleAnalytics.Instance != null)
                     Application.OpenURL("https://play.google.com/store/apps/details?id="+GoogleAnalytics.Instance.BundleID);

@@ -10,6 +10,11 @@ public class MST_NestedList
 	
 	public int AnimStage { get; private set; }
 	
+	public MST_NestedList()
+	{
+		ResetAnimStage();	//The first NextStage brings it to the first tween
+	}
+	
 	public void NextStage(bool Loop)
 	{
 		AnimStage = ((AnimStage + 1 < AnimUITweeners.Count) ? (AnimStage + 1) : ((!Loop) ? (-1) : 0));
@@ -47,6 +52,7 @@ public class BatteryIndicator : MonoBehaviour
 	private float ignoreTimescaleDeltaTime;
 	private float _TimeSinceLastBotMsg;
 	private int CurPriorityLevel;
+	private bool isFading;	//A fade coroutine is running; one at a time
 	
 	public bool isPaused
 	{
@@ -101,11 +107,11 @@ public class BatteryIndicator : MonoBehaviour
 				StopBot(CurPriorityLevel);
 			}
 		}
-		if (isPaused && Time.timeScale > 0.1f)
+		if (!isFading && isPaused && Time.timeScale > 0.1f)
 		{
 			StartCoroutine(FadeToPause());
 		}
-		else if (!isPaused && Time.timeScale < 1f)
+		else if (!isFading && !isPaused && Time.timeScale < 1f)
 		{
 			StartCoroutine(FadeToUnPause());
 		}
@@ -248,8 +254,14 @@ public class BatteryIndicator : MonoBehaviour
 		}
 	}
 	
+	private void OnDisable()
+	{
+		isFading = false;	//Its fade stops with the object
+	}
+	
 	private IEnumerator FadeToPause()
 	{
+		isFading = true;
 		while (Time.timeScale > 0.1f && isPaused)
 		{
 			float newTimescale = Time.timeScale;
@@ -262,10 +274,12 @@ public class BatteryIndicator : MonoBehaviour
 			Time.fixedDeltaTime = 0.025f * Time.timeScale;
 			yield return null;
 		}
+		isFading = false;
 	}
 	
 	private IEnumerator FadeToUnPause()
 	{
+		isFading = true;
 		while (Time.timeScale < 1f && !isPaused)
 		{
 			float newTimescale = Time.timeScale;
@@ -278,6 +292,7 @@ public class BatteryIndicator : MonoBehaviour
 			Time.fixedDeltaTime = 0.025f * Time.timeScale;
 			yield return null;
 		}
+		isFading = false;
 	}
 	
 	public void StopBot(int priorityReset = 0, bool resetColor = true)

@@ -97,7 +97,7 @@ public class CameraFollow2D : MonoBehaviour
 				if(!BodyTrigger.finish && !Motorcycle_Controller.Instance.crashed)
 				{
 					if(Persistent.self.testing) checkOrbit ();
-					orbitOffset = 0f;
+					else orbitOffset = 0f;
 					doTracking();
 				}
 			}
@@ -136,7 +136,7 @@ public class CameraFollow2D : MonoBehaviour
 	{
 		mouseDown = Input.GetMouseButton(0);
 		if(Input.mousePosition.y  < Screen.height * 0.5f
-		||	Input.mousePosition.y  > Screen.height * 65f)
+		||	Input.mousePosition.y  > Screen.height * 0.65f)
 			mouseDown = false;
 		
 		// A release resets the orbit only when no drag step has set the countdown, so a plain tap
@@ -185,8 +185,6 @@ public class CameraFollow2D : MonoBehaviour
 		
 		lerpYaw += (newYaw - lerpYaw) * Time.deltaTime * 2f;
 		lerpPitch += (newPitch - lerpPitch) * Time.deltaTime * 2f;
-		
-		lerpYaw = newYaw;
 		
 		transform.localEulerAngles = new Vector3(lerpPitch, lerpYaw, 0f);
 	}

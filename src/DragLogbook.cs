@@ -33,6 +33,7 @@ public class DragLogbook : MonoBehaviour {
 	}
 
 	void OnDragEnd() {
+		StopAllCoroutines();	//A new flick takes over the coast of the last one
 		StartCoroutine(FadeOutDrag());
 	}
 

@@ -288,19 +288,19 @@ public class LevelEvents : MonoBehaviour
                         RemoveMsgAndAnimR(17);
                     break;
                 case 2:
-                    if (TimeSinceLHC < 0.25f) return;
-                    if (!HintDisplayed) DisplayMsgAndAnim("[FF0000]Start the plane engines![-]", 0);
-                    if (Persistent.self.engineStarted) RemoveMsgAndAnim(0);
+                    if (TimeSinceLHC_Reverse < 0.25f) return;
+                    if (!ReverseHintDisplayed) DisplayMsgAndAnimR("[FF0000]Start the plane engines![-]", 0);
+                    if (Persistent.self.engineStarted) RemoveMsgAndAnimR(0);
                     break;
                 case 3:
-                    if (TimeSinceLHC < 0.25f) return;
-                    if (!HintDisplayed) DisplayMsgAndAnim("[000000][FF0000]Slowly increase the throttle[-] to taxi the plane in the direction which the driving gear is set to![-]", -1);
-                    if (Lever_3DNGUI.Instance.PercentMovement.y >= 0.2f) RemoveMsgAndAnim(-1);
+                    if (TimeSinceLHC_Reverse < 0.25f) return;
+                    if (!ReverseHintDisplayed) DisplayMsgAndAnimR("[000000][FF0000]Slowly increase the throttle[-] to taxi the plane in the direction which the driving gear is set to![-]", -1);
+                    if (Lever_3DNGUI.Instance.PercentMovement.y >= 0.2f) RemoveMsgAndAnimR(-1);
                     break;
                 case 4:
-                    if (TimeSinceLHC < 4f) return;
-                    if (!HintDisplayed) DisplayMsgAndAnim("[000000]Slide the driving gear back into forward gear [228822]when ready[-] to go forward again![-]", 14);
-                    if (TimeSinceLHC > 5f || ControlHandler.isForward) RemoveMsgAndAnim(14);
+                    if (TimeSinceLHC_Reverse < 4f) return;
+                    if (!ReverseHintDisplayed) DisplayMsgAndAnimR("[000000]Slide the driving gear back into forward gear [228822]when ready[-] to go forward again![-]", 14);
+                    if (TimeSinceLHC_Reverse > 5f || ControlHandler.isForward) RemoveMsgAndAnimR(14);
                     break;
             }
         }

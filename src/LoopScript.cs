@@ -25,7 +25,7 @@ public class LoopScript : MonoBehaviour {
 			IsEngineDisableReminderActive = false;					//Disable the warning
 
             BatteryIndicator.Instance.StopBot(10, true);
-            BatteryIndicator.Instance.MultiStepAnim(7, false, true);
+            BatteryIndicator.Instance.MultiStepAnim(0, false, true);
         }
 	}
 
@@ -33,6 +33,7 @@ public class LoopScript : MonoBehaviour {
 	{
 		float PlaneSpeed = Motorcycle_Controller.Instance.forwardSpeed;							//Grab player aircraft speed
 		bool isMoving = Mathf.Abs(PlaneSpeed) <= 5 ? true : false;	//Check whether or not the player is moving and store in a variable
+		if (!isMoving) LandingZoneTimer = 0;	//A stop is timed from when the plane last moved
 
 		if(isMoving)
 		{	//Player isn't moving, used to check if the player is parked in the landing zone
@@ -51,6 +52,7 @@ public class LoopScript : MonoBehaviour {
             }
         } else if (IsEngineDisableReminderActive)
         {
+            IsEngineDisableReminderActive = false;
             BatteryIndicator.Instance.StopBot(10, true);
             BatteryIndicator.Instance.MultiStepAnim(0, false, true);
         }

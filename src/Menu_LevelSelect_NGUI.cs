@@ -97,7 +97,7 @@ public class Menu_LevelSelect_NGUI : MonoBehaviour {
                     rankColor.r = (100f - RankValue) / 40f;
                 } else {
                     rankColor.r = 1.00f;
-                    rankColor.g = (30f - RankValue) / -30f;
+                    rankColor.g = Mathf.Max(0f, (30f - RankValue) / -30f);
                 }
                 RankColor = string.Format("{0:X2}{1:X2}{2:X2}", (int)(rankColor.r*255), (int)(rankColor.g*255), (int)(rankColor.b*255));
             }

@@ -64,7 +64,7 @@ public class PoolManager : MonoBehaviour
 					{
 						if (pooledObjects[0][0] != null)
 						{
-							killGameObject(pooledObjects[0][0]);
+							Object.DestroyImmediate(pooledObjects[0][0]);
 						}
 						pooledObjects[0].RemoveAt(0);
 					}
@@ -88,7 +88,7 @@ public class PoolManager : MonoBehaviour
 			clearPools();
 			if (useCache)
 			{
-				pooledNames = new List<string>();
+				if (pooledNames == null) pooledNames = new List<string>();
 				GameObject goTemp;
 				
 				for (int i = 0; i < pooledNames.Count; i++)

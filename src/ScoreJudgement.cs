@@ -143,9 +143,9 @@ public class ScoreJudgement : MonoBehaviour {
         // falling speed can be high, this makes sure not to count this as damage
         if (speedDownward >= 25f && TimeInLevel >= 5f)
         {
-            // Applied once per frame while falling at 25 or more. Falling at 50 with a max of 100
-            // removes 0.5 * 0.03 = 0.015 each frame.
-            PlaneDamage -= (speedDownward / fallingSpeedMax) * 0.03f;
+            // Applied per second while falling at 25 or more, 0.03 a frame at 30 frames a second.
+            // Falling at 50 with a max of 100 removes 0.5 * 0.9 = 0.45 each second.
+            PlaneDamage -= (speedDownward / fallingSpeedMax) * 0.9f * Time.deltaTime;
         }
 
         // If the pilot is hitting the ground with the landing gear up anytime during the flight, 
@@ -153,11 +153,11 @@ public class ScoreJudgement : MonoBehaviour {
         if (!Motorcycle_Controller.Instance.isLandingGearDown && Motorcycle_Controller.Instance.onGround)
         {
             // Faster the plane is moving the faster the damage will occur
-            PlaneDamage -= (forwardSpeed / forwardSpeedMax)* 0.005f;
+            PlaneDamage -= (forwardSpeed / forwardSpeedMax)* 0.15f * Time.deltaTime;
 
             // A gear-up touch counts as landing without wheels only inside the landing area.
-            // Anywhere else it only costs damage, e.g. speed 40 of max 80 removes 0.0025 per
-            // frame.
+            // Anywhere else it only costs damage, e.g. speed 40 of max 80 removes 0.075 per
+            // second.
             if (BodyTrigger.inLandingArea)
                 DidHitGroundNoWheels = true;
         }
@@ -181,15 +181,12 @@ public class ScoreJudgement : MonoBehaviour {
         // use the toilets
         else
         {
-            // With the belt on, a frame counts as steady if roll is within ±5 or, failing that,
-            // pitch is within ±2, so one level axis is enough.
+            // With the belt on, a frame counts as steady only if roll is within ±5 and pitch is
+            // within ±2, so a banked turn is not steady.
             if (roll <= 5f && roll >= -5f)
             {
-                NoTurnWithSeatbelt += Time.deltaTime;
-            }
-            else if (pitch <= 2f && pitch >= -2f)
-            {
-                NoTurnWithSeatbelt += Time.deltaTime;
+                if (pitch <= 2f && pitch >= -2f)
+                    NoTurnWithSeatbelt += Time.deltaTime;
             }
         }
 

@@ -22,12 +22,12 @@ public class SubText : MonoBehaviour {
 		
 		text_main = GetComponent<GUIText>();
 		GameObject subObj = new GameObject("sub");
-		subObj.transform.localPosition = this.transform.localPosition;
-		subObj.transform.localScale = this.transform.localScale;
 		if (this.transform.parent!=null)
 		{
 			subObj.transform.parent = this.transform.parent;
 		}
+		subObj.transform.localPosition = this.transform.localPosition;
+		subObj.transform.localScale = this.transform.localScale;
 		text_sub = subObj.AddComponent<GUIText>();
 		
 		text_sub.text = text_main.text;

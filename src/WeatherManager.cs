@@ -76,8 +76,8 @@ public class WeatherManager : MonoBehaviour
 
         ThunderCooldown = Mathf.Max(0f, ThunderCooldown - Time.deltaTime);
 
-        // The heavier the rain, the more likely a strike
-        if (Mathf.RoundToInt(Random.Range(0f, (1f + (1f - CurRainStrength)) * 200f)) != 0)
+        // The heavier the rain, the more likely a strike; one strike flashes at a time
+        if (Mathf.RoundToInt(Random.Range(0f, (1f + (1f - CurRainStrength)) * 200f)) != 0 || Lightning.enableEmission)
             return;
 
         if (ThunderCooldown <= 0f)

@@ -129,7 +129,7 @@ public class ComponentTests
 	public void Ground()
 	{
 		Clean();
-		Transform tile = null, trees = null, over = null, beyond = null;
+		Transform tile = null, edge = null, trees = null, over = null, beyond = null;
 		Player.Build(() =>
 		{
 			// Two steps of ground: top at y 0 up to x 0.25, top at y 0.5 beyond.
@@ -138,6 +138,10 @@ public class ComponentTests
 			tile = Add<AlignToGroundNormal>("Tile").transform;
 			tile.position = new Vector3(0, 2, 0);
 			Add<BoxCollider>("TileCollider", null, tile).transform.localPosition = Vector3.zero;
+			// A ledge with its top at y 5 ending at z 3, and a tile whose forward corners stand past its end.
+			Add<BoxCollider>("Ledge", b => { b.center = new Vector3(20, 4.5f, 0); b.size = new Vector3(4, 1, 6); });
+			(edge = Add<AlignToGroundNormal>("EdgeTile").transform).position = new Vector3(20, 7, 3);
+			Add<BoxCollider>("EdgeTileCollider", null, edge).transform.localPosition = Vector3.zero;
 			trees = Add<snapChildrenToGround>("Trees").transform;
 			(over = new GameObject("Tree").transform).parent = trees;
 			(beyond = new GameObject("FarTree").transform).parent = trees;
@@ -146,6 +150,7 @@ public class ComponentTests
 		Frames(1);
 		Near(new Vector3(-0.5f, 1, 0).normalized, tile.up);
 		Assert.Equal(0.5f, tile.position.y, 3);
+		Near(new Vector3(0, 1, -1.5f).normalized, edge.up);	// the corners with no ground below count at their own height
 		Near(new Vector3(-1, 0, 1), over.position);
 		Near(new Vector3(10, 5, 1), beyond.position);
 		Clean();
@@ -357,6 +362,17 @@ public class ComponentTests
 		Assert.True(made.activeInHierarchy);
 		PoolManager.killGameObject(made);
 		Assert.True(made == null);
+		// A named pool is made ahead, hands out an object, takes it back and is cleared away.
+		PoolManager.pooledNames = new List<string> { "PoolTestThing" };
+		PoolManager.makePools();
+		Assert.Equal(3, Player.AllObjects().Count(g => g.name == "PoolTestThing(Clone)_POOL" && !g.activeSelf));
+		made = PoolManager.make("PoolTestThing");
+		Assert.True(made.activeInHierarchy);
+		PoolManager.killGameObject(made);
+		Assert.False(made.activeSelf);
+		PoolManager.clearPools();
+		Assert.DoesNotContain(Player.AllObjects(), g => g.name.StartsWith("PoolTestThing"));
+		PoolManager.pooledNames = null;
 		Clean();
 	}
 
@@ -543,10 +559,10 @@ public class ComponentTests
 		Player.SetKey(KeyCode.Y);
 		Assert.Contains("switching cam modes", Frames(1));
 		Assert.False(follow.oldMode);
-		Frames(1);
-		// The chase turns to face the plane.
+		Frames(150);
+		// The chase eases round to face the plane.
 		Vector3 toPlane = look.position - follow.transform.position, ahead = follow.transform.forward;
-		Near(new Vector3(toPlane.x, 0, toPlane.z).normalized, new Vector3(ahead.x, 0, ahead.z).normalized);
+		Near(new Vector3(toPlane.x, 0, toPlane.z).normalized, new Vector3(ahead.x, 0, ahead.z).normalized, 0.01f);
 		CameraFollow2D.instantUpdate();
 		Near(at.position - at.forward * 10, follow.transform.position);
 		CameraFollow2D.cleanup();
@@ -591,7 +607,7 @@ public class ComponentTests
 		msg.SendMessage("OnTriggerEnter", body);
 		Assert.Equal("", board.topLabel.text);
 		Frames(50);
-		Assert.InRange(Time.timeScale, 0.05f, 0.5f);
+		Assert.Equal(0.9f, Time.timeScale, 2);	// 0.1 a second, one fade at a time
 		Clean();
 	}
 

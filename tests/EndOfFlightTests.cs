@@ -113,6 +113,28 @@ public class EndOfFlightTests
 		Assert.DoesNotContain("ReviewText", Play.Run("screen"));
 	}
 
+	// The damage of a gear-up scrape on the runway, played at a frame time.
+	static float ScrapeDamage(float frameTime)
+	{
+		Play.Level();
+		Player.frameTime = frameTime;
+		try { Play.Run("click EngineToggle", "click door", "drag Throttle 0 100", "dragend Throttle", "wait 2", "click LandingGearLever", "wait 2"); }
+		finally { Player.frameTime = 0.02f; }
+		return 1 - ScoreJudgement.Instance.PlaneDamage;
+	}
+
+	[Fact]
+	public void PilotStatsCountSecondsAndABankedTurnIsNotSteadyFlight()
+	{
+		Assert.InRange(ScrapeDamage(0.01f) / ScrapeDamage(0.02f), 0.9f, 1.1f);
+		Play.Level();
+		Play.TakeOff();
+		Play.Run("wait 8", "click seatbelts", "axis Horizontal 1", "wait 0.5");	// banked past 5 degrees, pitch within 2
+		float steady = ScoreJudgement.Instance.NoTurnWithSeatbelt;
+		Play.Run("wait 1.5", "axis Horizontal 0");
+		Assert.Equal(steady, ScoreJudgement.Instance.NoTurnWithSeatbelt);
+	}
+
 	[Theory]
 	[InlineData("click PauseButton", "click ResumeButton")]
 	[InlineData("click Pause", "click Pause")]

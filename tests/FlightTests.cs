@@ -176,6 +176,11 @@ public class FlightTests
 		Assert.Contains("You are not in the landing area!", Run("wait 0.5"));
 		Assert.Contains("The plane is not facing the runway", Run("touch MissedRunway", "wait 1"));
 		Assert.Contains("Switch to camera 3", Run("click DrivingGearLever", "wait 1"));
+
+		// The reverse hints go on through their own steps, whatever the level's own hints are at.
+		Play.Level(5);
+		Assert.Contains("Start the plane engines!", Run("touch MissedRunway", "wait 1", "click DrivingGearLever", "wait 6"));
+		Assert.Contains("Slowly increase the throttle", Run("click EngineToggle", "wait 0.5"));
 	}
 
 	[Fact]
@@ -209,6 +214,11 @@ public class FlightTests
 		}
 		Assert.Equal(2, peaks);
 		Assert.Equal(0.6f, UnlitManager.Instance.CurLightLevel, 3);	// 0.8 x 0.5 + 0.2, as before the strike
+
+		Play.Level(20, seed: 20);	// the heaviest rain: strikes come often, one flashes at a time
+		Run("wait 40");
+		for (int i = 0; i < 500 && WeatherManager.Instance.Lightning.enableEmission; i++) Run("wait 0.02");
+		Assert.Equal(0.36f, UnlitManager.Instance.CurLightLevel, 3);	// 0.8 x 0.2 + 0.2
 	}
 
 	[Fact]
@@ -264,9 +274,11 @@ public class FlightTests
 		{
 			b.DisplayMsg("hold on", true, true);
 			Run("wait 1");
+			Assert.Equal(0.9f, Time.timeScale, 2);	// 0.1 a second, one fade at a time
+			Run("wait 8.5");
 			Assert.Equal(0.1f, Time.timeScale, 3);
 			b.StopTop();
-			Run("wait 5");
+			Run("wait 3.5");
 			Assert.Equal(1, Time.timeScale);
 		}
 		finally { Time.fixedDeltaTime = 0.02f; }	// the fades set it; a new start of the app would not keep it
