@@ -16,7 +16,7 @@ public class BrinolorTiltTest : MonoBehaviour
 			CalibrationPoint = Input.acceleration.normalized;
 		}
 
-		CurRotation.x = -Input.acceleration.normalized.y - CalibrationPoint.y;
+		CurRotation.x = -Input.acceleration.normalized.y + CalibrationPoint.y;
 		CurRotation.z = Input.acceleration.normalized.x - CalibrationPoint.x;
 		CurRotation.y = Input.acceleration.normalized.z;
 

@@ -89,13 +89,13 @@ public class GearStick_DrivingGear3D : MonoBehaviour {
 	}
 	
 	public void ResetPosition() {
-		CurPos = DefaultPercent;
+		CurPos = DefaultPercent * MoveDistance;
 		SetPosition(CurPos, false);
 	}
 	
 	public void SetPosition(Vector2 Position, bool IsPercentage = false) {
 		if(IsPercentage)
-			Position = new Vector2(Position.x * MoveDistance, 0f);
+			CurPos = Position = new Vector2(Position.x * MoveDistance, 0f);	//A drag goes on from here
 		
 		// Percent input is scaled to distance first, then clamped; e.g. 0.06 of 0.15 gives 40%.
 		Position = new Vector2(Mathf.Clamp(Position.x, 0f, MoveDistance), 0f);

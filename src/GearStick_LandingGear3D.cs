@@ -95,7 +95,7 @@ public class GearStick_LandingGear3D : MonoBehaviour {
 	
 	public void SetPosition(Vector2 Position, bool IsPercentage = false) {
 		if(IsPercentage)
-			Position = new Vector2(0f, Position.y * MoveDistance);
+			CurPos = Position = new Vector2(0f, Position.y * MoveDistance);	//A drag goes on from here
 		
 		Position = new Vector2(0f, Mathf.Clamp(Position.y, 0f, MoveDistance));
 		

@@ -52,7 +52,7 @@ public class Lever_3DNGUI : MonoBehaviour {
     }
 
 	void OnDrag(Vector2 Movement) {//Executed when the sprite button is dragged
-		if(!Persistent.self.engineStarted || !Motorcycle_Controller.Instance.isDoorLocked) {	//Do not allow the lever to be moved
+		if(IsControlLocked || !Persistent.self.engineStarted || !Motorcycle_Controller.Instance.isDoorLocked) {	//Do not allow the lever to be moved
 			return;
 		}
 
@@ -88,7 +88,7 @@ public class Lever_3DNGUI : MonoBehaviour {
 
 	public void SetPosition(Vector2 Position, bool IsPercentage = false) {
 		if(IsPercentage) {//Set the position to a percentage rather than a world coordinate
-			Position = new Vector2(0, Position.y * MoveDistance);
+			CurPos = Position = new Vector2(0, Position.y * MoveDistance);	//A drag goes on from here
 		}
 
 		Position = new Vector2(0, Mathf.Clamp(Position.y, 0, MoveDistance));	//Clamp the input position to the min and max values

@@ -236,8 +236,8 @@ public class Motorcycle_Controller : MonoBehaviour
 		/* IF SOUND OPTION IS SET TO OFF */
 		if (!Persistent.self.GetSoundState())
 		{
-			Instance.engineSource.mute = true;
-			Instance.windSource.mute = true;
+			engineSource.mute = true;
+			windSource.mute = true;
 		}
 
 		Menu_LevelSelect_NGUI.Instance.RegisterBikeDidLoad();
@@ -486,6 +486,7 @@ public class Motorcycle_Controller : MonoBehaviour
 					engineSource.Stop ();
 				}
 			}
+			else engineSource.Stop ();
 		}
 		else
 		{
@@ -517,7 +518,7 @@ public class Motorcycle_Controller : MonoBehaviour
 		if(Persistent.self.paused)
 			return;
 		
-		if(!isControllable)
+		if(!isControllable && !crashed)
 			GivePlayerControl();
 		
 		if(isControllable && !BodyTrigger.finish && !crashed)

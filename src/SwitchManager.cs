@@ -63,6 +63,7 @@ public class SwitchManager : MonoBehaviour {
 						return false;
 					} else {
 						GoogleAnalytics.Instance.LogError("Player is moving without the door being locked!",false);
+						return false;
 					}
 				}
 			break;

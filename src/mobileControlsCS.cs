@@ -87,7 +87,7 @@ public class mobileControlsCS : MonoBehaviour {
 			ratioYPositionUpArrow = Screen.height * standardUpArrowYPos /768f;
 			ratioXPositionUpArrow = Screen.width * standardUpArrowXPos /1024f;
 
-			ratioYPosThrottle = Screen.height * standardyPosThrottle / 1024;
+			ratioYPosThrottle = Screen.height * standardyPosThrottle / 768f;
 
 			// Undo size scales by height alone, so the button stays square.
 			ratioUndoSize = Screen.height * standardUndoSize /768;

@@ -18,6 +18,10 @@ public class CockpitTests
 		string load = Play.Level();
 		Assert.DoesNotContain("Seatbelt Indicator", load);	// set off at entry without a message
 		Assert.False(Plane.isSeatbeltOn);
+		Plane.forwardSpeed = 50;	// rolling, the door can't be locked either
+		Play.Run("click door");
+		Assert.False(Plane.isDoorLocked);
+		Assert.True(Off(Play.Named("door").transform.localRotation, 0, 20, 0) < 0.1f);
 
 		Assert.Contains("Aircraft Door Locked", Play.Run("click door"));
 		Assert.True(Plane.isDoorLocked);
@@ -101,6 +105,10 @@ public class CockpitTests
 		Assert.Equal(1f, Lever_3DNGUI.Instance.PercentMovement.y);
 		Play.Run("drag Throttle 0 -30");
 		Assert.InRange(Lever_3DNGUI.Instance.PercentMovement.y, 0.1f, 0.9f);	// back from the top, not from past it
+		float at = Lever_3DNGUI.Instance.PercentMovement.y;
+		Lever_3DNGUI.Instance.SetControlLock(true);	// as the controller locks it
+		Play.Run("drag Throttle 0 30");
+		Assert.Equal(at, Lever_3DNGUI.Instance.PercentMovement.y);
 	}
 
 	[Fact]
@@ -114,6 +122,8 @@ public class CockpitTests
 		Assert.False(Plane.isLandingGearDown);
 		Play.Run("wait 1");
 		Assert.All(Plane.wheels, w => { Assert.Equal(0f, w.suspensionDistance); Assert.Equal(0f, w.sidewaysFriction.stiffness); });
+		Play.Run("drag LandingGearLever 0 5", "dragend LandingGearLever", "wait 0.3");
+		Assert.False(Plane.isLandingGearDown);	// a small drag goes on from where the click left the lever
 		o = Play.Run("click LandingGearLever");
 		Assert.Contains("Landing Gear Lowered", o);
 		Assert.True(Plane.isLandingGearDown);
@@ -130,6 +140,8 @@ public class CockpitTests
 		Play.Run("click DrivingGearLever");
 		Assert.False(ControlHandler.isForward);
 		Assert.Equal(1f, GearStick_DrivingGear3D.Instance.PercentMovement.x);
+		Play.Run("drag DrivingGearLever 3 0", "dragend DrivingGearLever");
+		Assert.False(ControlHandler.isForward);	// a small drag goes on from where the click left the lever
 		Play.Run("click DrivingGearLever");
 		Assert.True(ControlHandler.isForward);
 		Assert.Contains("GearButton: sprite gear_reverse", Play.Run("click GearButton"));

@@ -247,7 +247,7 @@ public class ComponentTests
 			Turned(new Vector3(-60, 30, 0), look.transform.localRotation);
 			Player.SetKey(KeyCode.Space);
 			Frames(1);
-			Assert.Contains("(0.9, 0.8, 0.0)", Frames(1));
+			Assert.Contains("(0.0, 0.8, 0.0)", Frames(1));	// the pose at calibration is level
 		}
 		finally { Player.SetAxis("Mouse X", 0); Player.SetAxis("Mouse Y", 0); Player.SetAcceleration(Vector3.zero); Clean(); }
 	}
@@ -301,7 +301,7 @@ public class ComponentTests
 			Assert.Equal(1500, cam.layerCullDistances[LayerMask.NameToLayer("Buildings")]);
 			Assert.Equal(3000, cam.layerCullDistances.Sum());
 			// Laid out for 1024x768: x scales by width / 1024 (2 here), y by height / 768 (1.5).
-			Inset(1757.2f, 22.5f, 220, 180, pads["throttle"].pixelInset);
+			Inset(1757.2f, 30, 220, 180, pads["throttle"].pixelInset);
 			Inset(1757.2f, 225, 220, 180, pads["brake"].pixelInset);
 			Inset(30, 33, 240, 240, pads["left"].pixelInset);
 			Inset(1817.2f, 1006.35f, 142.5f, 142.5f, pads["undo"].pixelInset);

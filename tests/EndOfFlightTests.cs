@@ -23,8 +23,10 @@ public class EndOfFlightTests
 		Assert.DoesNotContain("Level Failed", o);
 		Assert.False(Plane.crashed);
 
-		o = Play.Run("click EngineToggle", "click door", "drag Throttle 0 100", "wait 3", "touch Ground");
+		Play.Run("click EngineToggle", "click door", "drag Throttle 0 100", "wait 3");
+		o = Play.Run("touch Ground", "wait 1");
 		Assert.Contains("♪ clip_crash_2", o);
+		Assert.False(o.Contains("♪ engine") || o.Contains("♪ wind"));	// they stay stopped after the crash
 		Assert.Contains("GoogleAnalytics screen: Level Failed: 1", o);
 		Assert.True(Plane.crashed);
 		Assert.True(Play.Named("FailScreen").activeSelf);
