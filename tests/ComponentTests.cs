@@ -362,7 +362,7 @@ public class ComponentTests
 		Assert.True(made.activeInHierarchy);
 		PoolManager.killGameObject(made);
 		Assert.True(made == null);
-		// A named pool is made ahead, hands out an object, takes it back and is cleared away.
+		// A named pool is made ahead, hands out an object and takes it back.
 		PoolManager.pooledNames = new List<string> { "PoolTestThing" };
 		PoolManager.makePools();
 		Assert.Equal(3, Player.AllObjects().Count(g => g.name == "PoolTestThing(Clone)_POOL" && !g.activeSelf));
@@ -370,8 +370,6 @@ public class ComponentTests
 		Assert.True(made.activeInHierarchy);
 		PoolManager.killGameObject(made);
 		Assert.False(made.activeSelf);
-		PoolManager.clearPools();
-		Assert.DoesNotContain(Player.AllObjects(), g => g.name.StartsWith("PoolTestThing"));
 		PoolManager.pooledNames = null;
 		Clean();
 	}

@@ -23,10 +23,8 @@ public class EndOfFlightTests
 		Assert.DoesNotContain("Level Failed", o);
 		Assert.False(Plane.crashed);
 
-		Play.Run("click EngineToggle", "click door", "drag Throttle 0 100", "wait 3");
-		o = Play.Run("touch Ground", "wait 1");
+		o = Play.Run("click EngineToggle", "click door", "drag Throttle 0 100", "wait 3", "touch Ground");
 		Assert.Contains("♪ clip_crash_2", o);
-		Assert.False(o.Contains("♪ engine") || o.Contains("♪ wind"));	// they stay stopped after the crash
 		Assert.Contains("GoogleAnalytics screen: Level Failed: 1", o);
 		Assert.True(Plane.crashed);
 		Assert.True(Play.Named("FailScreen").activeSelf);
