@@ -29,18 +29,18 @@ public class AlignToGroundNormal : MonoBehaviour {
 			MidPoint = transform.position;
 			
 			// Get the half of the child collider
-			float it = ChildCollider.bounds.size.x / 2;
+			float halfWidth = ChildCollider.bounds.size.x / 2;
 			// Half extents come from the child's world bounds but are offset from the pivot, so
 			// the four points sit on the bottom corners only when the pivot is at the bounds
 			// centre.
-			float it2 = ChildCollider.bounds.size.y / 2;
-			float it3 = ChildCollider.bounds.size.z / 2;
+			float halfHeight = ChildCollider.bounds.size.y / 2;
+			float halfDepth = ChildCollider.bounds.size.z / 2;
 			
 			// Get the 4 corners of the tile
-			Vector3 centerLeftBack = MidPoint + new Vector3(-it, -it2, -it3);
-			Vector3 centerRightBack = MidPoint + new Vector3(it, -it2, -it3);
-			Vector3 centerLeftForward = MidPoint + new Vector3(-it, -it2, it3);
-			Vector3 centerRightForward = MidPoint + new Vector3(it, -it2, it3);
+			Vector3 centerLeftBack = MidPoint + new Vector3(-halfWidth, -halfHeight, -halfDepth);
+			Vector3 centerRightBack = MidPoint + new Vector3(halfWidth, -halfHeight, -halfDepth);
+			Vector3 centerLeftForward = MidPoint + new Vector3(-halfWidth, -halfHeight, halfDepth);
+			Vector3 centerRightForward = MidPoint + new Vector3(halfWidth, -halfHeight, halfDepth);
 			
 			// Raycast down to get the normals 
 			RaycastHit centerLeftBackHit;
@@ -112,6 +112,6 @@ public class AlignToGroundNormal : MonoBehaviour {
 			up =  upDir;
 
 			// Set the position
-			transform.localPosition = new Vector3 (transform.localPosition.x, transform.localPosition.y - downHit.distance + it2, transform.localPosition.z);
+			transform.localPosition = new Vector3 (transform.localPosition.x, transform.localPosition.y - downHit.distance + halfHeight, transform.localPosition.z);
 	}
 }

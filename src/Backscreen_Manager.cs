@@ -42,43 +42,43 @@ public class Backscreen_Manager : MonoBehaviour
 			}
 			else
 			{
-				string text = "Unknown";
+				string screenName = "Unknown";
 				if (Menu_LevelSelect_NGUI.Instance != null && Menu_LevelSelect_NGUI.Instance.currentLevelID > 0)
 				{
 					if (Menu_Ingame.Instance.WinScreen.activeSelf)
 					{
-						text = "Win Screen Level " + Menu_LevelSelect_NGUI.Instance.currentLevelID;
+						screenName = "Win Screen Level " + Menu_LevelSelect_NGUI.Instance.currentLevelID;
 					}
 					else if (Menu_Ingame.Instance.WinScreenLastLevel.activeSelf)
 					{
-						text = "Win Screen Level " + Menu_LevelSelect_NGUI.Instance.currentLevelID;
+						screenName = "Win Screen Level " + Menu_LevelSelect_NGUI.Instance.currentLevelID;
 					}
 					else if (Menu_Ingame.Instance.FailScreen.activeSelf)
 					{
-						text = "Fail Screen Level " + Menu_LevelSelect_NGUI.Instance.currentLevelID;
+						screenName = "Fail Screen Level " + Menu_LevelSelect_NGUI.Instance.currentLevelID;
 					}
 					else
 					{
-						text = "Level " + Menu_LevelSelect_NGUI.Instance.currentLevelID;
+						screenName = "Level " + Menu_LevelSelect_NGUI.Instance.currentLevelID;
 					}
 				}
 				else if (Persistent.self.introMenu.activeSelf)
 				{
-					text = "Main Menu";
+					screenName = "Main Menu";
 				}
 				else if (Menu_Ingame.Instance.BriefScreen.activeSelf)
 				{
-					text = "Brief Level " + Menu_LevelSelect_NGUI.Instance.briefCache;
+					screenName = "Brief Level " + Menu_LevelSelect_NGUI.Instance.briefCache;
 				}
 				else if (Menu_LevelSelect_NGUI.Instance != null && Menu_LevelSelect_NGUI.Instance.loading)
 				{
-					text = "Loading Level " + Menu_LevelSelect_NGUI.Instance.briefCache;
+					screenName = "Loading Level " + Menu_LevelSelect_NGUI.Instance.briefCache;
 				}
 				else if (Menu_LevelSelect_NGUI.Instance != null)
 				{
-					text = "Level Selection";
+					screenName = "Level Selection";
 				}
-				GoogleAnalytics.Instance.LogEvent("Backscreen", "Opened backscreen", text, 0L);
+				GoogleAnalytics.Instance.LogEvent("Backscreen", "Opened backscreen", screenName, 0L);
 				openWindow();
 			}
 		}

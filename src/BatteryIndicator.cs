@@ -153,8 +153,8 @@ public class BatteryIndicator : MonoBehaviour
 			});
 			for (int j = 0; j < MSTList[i].AnimUITweeners.Count; j++)
 			{
-				UISprite component = MSTList[i].AnimUITweeners[j].gameObject.GetComponent< UISprite >();
-				component.enabled = false;
+				UISprite sprite = MSTList[i].AnimUITweeners[j].gameObject.GetComponent< UISprite >();
+				sprite.enabled = false;
 				MSTList[i].AnimUITweeners[j].RemoveOnFinished(eventDelegate);
 				MSTList[i].AnimUITweeners[j].ResetToBeginning();
 				MSTList[i].AnimUITweeners[j].enabled = false;
@@ -187,8 +187,8 @@ public class BatteryIndicator : MonoBehaviour
 		{
 			for (int i = 0; i < MSTList[ArrowID].AnimUITweeners.Count; i++)
 			{
-				UISprite component = MSTList[ArrowID].AnimUITweeners[i].gameObject.GetComponent< UISprite >();
-				component.enabled = false;
+				UISprite sprite = MSTList[ArrowID].AnimUITweeners[i].gameObject.GetComponent< UISprite >();
+				sprite.enabled = false;
 				MSTList[ArrowID].AnimUITweeners[i].RemoveOnFinished(eventDelegate);
 				MSTList[ArrowID].AnimUITweeners[i].ResetToBeginning();
 				MSTList[ArrowID].AnimUITweeners[i].enabled = false;
@@ -206,7 +206,7 @@ public class BatteryIndicator : MonoBehaviour
 		}
 		for (int i = 0; i < MSTList[ArrowID].AnimUITweeners.Count; i++)
 		{
-			UISprite component = MSTList[ArrowID].AnimUITweeners[i].gameObject.GetComponent< UISprite >();
+			UISprite sprite = MSTList[ArrowID].AnimUITweeners[i].gameObject.GetComponent< UISprite >();
 			if (i == MSTList[ArrowID].AnimStage)
 			{
 				MSTList[ArrowID].AnimUITweeners[i].PlayForward();
@@ -215,7 +215,7 @@ public class BatteryIndicator : MonoBehaviour
 			{
 				MSTList[ArrowID].AnimUITweeners[i].ResetToBeginning();
 			}
-			component.enabled = ((i != MSTList[ArrowID].AnimStage) ? false : true);
+			sprite.enabled = ((i != MSTList[ArrowID].AnimStage) ? false : true);
 			MSTList[ArrowID].AnimUITweeners[i].enabled = ((i != MSTList[ArrowID].AnimStage) ? false : true);
 		}
 	}

@@ -45,18 +45,18 @@ public class BodyTrigger : MonoBehaviour
 		}
 	}
 	
-	private void OnTriggerStay(Collider obj)
+	private void OnTriggerStay(Collider other)
 	{
 		enterCount++;
 	}
 	
-	private void OnTriggerExit(Collider obj)
+	private void OnTriggerExit(Collider other)
 	{
 		if (finish || Motorcycle_Controller.Instance.crashed)
 		{
 			return;
 		}
-		switch (obj.gameObject.tag)
+		switch (other.gameObject.tag)
 		{
 		case "LandingTrigger":
 			inLandingArea = false;
@@ -74,13 +74,13 @@ public class BodyTrigger : MonoBehaviour
 		}
 	}
 	
-	private void OnTriggerEnter(Collider obj)
+	private void OnTriggerEnter(Collider other)
 	{
 		if (!Motorcycle_Controller.Instance || finish || Motorcycle_Controller.Instance.crashed)
 		{
 			return;
 		}
-		switch (obj.gameObject.tag)
+		switch (other.gameObject.tag)
 		{
 		case "LandingTrigger":
 			inLandingArea = true;
@@ -95,12 +95,12 @@ public class BodyTrigger : MonoBehaviour
 		case "Ground":
 			if (Motorcycle_Controller.Instance.forwardSpeed >= 20f)
 			{
-				doCrash(obj.gameObject);
+				doCrash(other.gameObject);
 			}
 			break;
 		case "Water":
 			GoogleAnalytics.Instance.LogEvent("Hit Water", "Level " + Menu_LevelSelect_NGUI.Instance.currentLevelID + " (" + ((!Persistent.self.accelerometer) ? "Joystick" : "Tilt") + ")", "Distance from dest (rounded): " + Mathf.RoundToInt(DistanceFromDest.Instance.PlaneDistanceNoY / 100f) * 100f, 0L);
-			doCrash(obj.gameObject);
+			doCrash(other.gameObject);
 			break;
 		case "StartTrigger":
 			started = ((!started) ? true : started);
@@ -112,7 +112,7 @@ public class BodyTrigger : MonoBehaviour
 			}
 			break;
 		default:
-			doCrash(obj.gameObject);
+			doCrash(other.gameObject);
 			break;
 		case "IgnorePlane":
 		case "Finish":

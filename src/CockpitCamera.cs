@@ -13,11 +13,11 @@ public class CockpitCamera : MonoBehaviour {
 		}
 
 		//Temporarily re-assign the angle values.
-		float Angle1 = Mathf.Clamp(MC.fixDegrees(MC.body.transform.localEulerAngles.z), -25, 25);
-		float Angle2 = Mathf.Clamp(MC.fixDegrees(MC.body.transform.localEulerAngles.x), -15, 15);
+		float rollAngle = Mathf.Clamp(MC.fixDegrees(MC.body.transform.localEulerAngles.z), -25, 25);
+		float pitchAngle = Mathf.Clamp(MC.fixDegrees(MC.body.transform.localEulerAngles.x), -15, 15);
 
 		// At a 0.02 s fixed step, 5 * 0.02 moves 10% of the way to the target each step.
-		NewVelocity = Vector3.Lerp(NewVelocity, Vector3.forward * Mathf.Clamp(Angle1 / 12.5f, -1f, 1f) + Vector3.right * Mathf.Clamp(Angle2 / 7.5f, -1f, 1f), 5f * Time.deltaTime);
+		NewVelocity = Vector3.Lerp(NewVelocity, Vector3.forward * Mathf.Clamp(rollAngle / 12.5f, -1f, 1f) + Vector3.right * Mathf.Clamp(pitchAngle / 7.5f, -1f, 1f), 5f * Time.deltaTime);
 
 		rigidbody.angularVelocity = NewVelocity;
 	}

@@ -105,26 +105,26 @@ public class ControlHandler : MonoBehaviour
 				
 				// Vertical tilt pivots at |acc.y| = 0.7, where vert is 0. At -0.35 vert is 1, and
 				// at -0.85 it is -0.2. From 0.7 to 0.75 is a dead band.
-				float tfr = 0.7f;
+				float tiltPivot = 0.7f;
 				float sensDeadzone = 0.05f;
 				
-				float hsTest = 0.6f;
+				float horzFullTilt = 0.6f;
 				float mult = 2f;
 				if(acc.y < 0f && acc.z < 0f)
 				{
-					if(Mathf.Abs(acc.y) <= tfr)
+					if(Mathf.Abs(acc.y) <= tiltPivot)
 					{
 						
-						vert =  Mathf.Abs( (Mathf.Abs(acc.y) / (tfr)) - 1) * mult;
+						vert =  Mathf.Abs( (Mathf.Abs(acc.y) / (tiltPivot)) - 1) * mult;
 					}
-					else if(Mathf.Abs(acc.y) >= tfr + sensDeadzone)
+					else if(Mathf.Abs(acc.y) >= tiltPivot + sensDeadzone)
 					{
-						vert = (tfr + sensDeadzone + acc.y) * mult;
+						vert = (tiltPivot + sensDeadzone + acc.y) * mult;
 					}
 				}
 				else if(acc.y < 0f && acc.z > 0f)
 				{
-					vert = -(1f - (tfr + sensDeadzone) + Mathf.Abs((Mathf.Abs(acc.y) / 1f) - 1)) * mult;
+					vert = -(1f - (tiltPivot + sensDeadzone) + Mathf.Abs((Mathf.Abs(acc.y) / 1f) - 1)) * mult;
 				}
 				else if(acc.y > 0f && acc.z > 0f)
 				{
@@ -132,7 +132,7 @@ public class ControlHandler : MonoBehaviour
 				}
 				else
 				{
-					vert = (1f - (tfr + sensDeadzone) + Mathf.Abs((Mathf.Abs(acc.y) / 1f) - 1)) * mult;
+					vert = (1f - (tiltPivot + sensDeadzone) + Mathf.Abs((Mathf.Abs(acc.y) / 1f) - 1)) * mult;
 				}
 				vert = Mathf.Clamp(vert, -1, 1);
 				
@@ -140,7 +140,7 @@ public class ControlHandler : MonoBehaviour
 				// straight to ±1.
 				if(acc.y < 0f && acc.x < 0f)
 				{
-					horz = Mathf.Clamp((acc.x) / hsTest, -1f, 0f);
+					horz = Mathf.Clamp((acc.x) / horzFullTilt, -1f, 0f);
 				}
 				else if(acc.y > 0f && acc.x < 0f)
 				{
@@ -152,29 +152,29 @@ public class ControlHandler : MonoBehaviour
 				}
 				else if(acc.y < 0f && acc.x > 0f)
 				{
-					horz = Mathf.Clamp((acc.x) / hsTest, 0f, 1f);
+					horz = Mathf.Clamp((acc.x) / horzFullTilt, 0f, 1f);
 				}
 				
 				acc = new Vector3(horz, vert, 0);
 				
 				// Tilt under 0.2 sets no direction flag. Once a flag is set, the tilt size
 				// replaces the keyboard's 1.
-				float deg = 0.20f;
+				float tiltThreshold = 0.20f;
 				
-				if(acc.x < -deg)
+				if(acc.x < -tiltThreshold)
 				{
 					leftDown = true;
 				}
-				if(acc.x > deg)
+				if(acc.x > tiltThreshold)
 				{
 					rightDown = true;
 				}
 				
-				if(acc.y < -deg)
+				if(acc.y < -tiltThreshold)
 				{
 					downDown = true;
 				}
-				if(acc.y > deg)
+				if(acc.y > tiltThreshold)
 				{
 					upDown = true;
 				}
@@ -271,11 +271,11 @@ public class ControlHandler : MonoBehaviour
 	/// </summary>
 	static public float getThrottleAmount()
 	{
-		float returner = Lever_3DNGUI.Instance.PercentMovement.y;
-		returner ++;
-		returner *= 0.5f;
-		returner = Mathf.Abs(returner);
-		return returner;
+		float amount = Lever_3DNGUI.Instance.PercentMovement.y;
+		amount ++;
+		amount *= 0.5f;
+		amount = Mathf.Abs(amount);
+		return amount;
 	}
 
 	static public void clearMe()

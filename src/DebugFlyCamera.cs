@@ -13,7 +13,7 @@ public class debugFlyCamera : MonoBehaviour
 	
 	float DistFromPoint;
 	
-	float i;
+	float LegProgress;
 	
 	void Start()
 	{
@@ -22,9 +22,9 @@ public class debugFlyCamera : MonoBehaviour
 	
 	void Update()
 	{
-		// i reaches 1 only when the coroutine ends, so the next leg starts after the previous one
+		// LegProgress reaches 1 only when the coroutine ends, so the next leg starts after the previous one
 		// and the index wraps to 0.
-		if (i >= 1)
+		if (LegProgress >= 1)
 		{
 			CurCamPoint++;
 			if (CurCamPoint >= CameraPoints.Count)
@@ -38,20 +38,20 @@ public class debugFlyCamera : MonoBehaviour
 	
 	IEnumerator DoCamFly()
 	{
-		i = 0;
-		// Lerping from the current position with a growing i makes each approach speed up toward
+		LegProgress = 0;
+		// Lerping from the current position with a growing LegProgress makes each approach speed up toward
 		// the point. CameraPoints needs at least one entry.
-		while (i < 1)
+		while (LegProgress < 1)
 		{
 			DistFromPoint = Vector3.Distance(transform.position, CameraPoints[CurCamPoint].position);
 		
-			transform.position = Vector3.Lerp(transform.position, CameraPoints[CurCamPoint].position, i);
-			transform.rotation = Quaternion.Lerp(transform.rotation, CameraPoints[CurCamPoint].rotation, i);
+			transform.position = Vector3.Lerp(transform.position, CameraPoints[CurCamPoint].position, LegProgress);
+			transform.rotation = Quaternion.Lerp(transform.rotation, CameraPoints[CurCamPoint].rotation, LegProgress);
 			
 			yield return null;
 			
-			// The step is scaled by the remaining distance, so longer legs advance i more slowly.
-			i += CamSpeed * Time.deltaTime / DistFromPoint;
+			// The step is scaled by the remaining distance, so longer legs advance LegProgress more slowly.
+			LegProgress += CamSpeed * Time.deltaTime / DistFromPoint;
 		}
 	}
 }

@@ -4,13 +4,13 @@ public class DisplayAlt : MonoBehaviour {
     public TextMesh SelfTextMesh;
 
 	void Update () {
-	    bool a = Motorcycle_Controller.Instance.onGround;
-        float Alt = Motorcycle_Controller.Instance.altitude;
+	    bool onGround = Motorcycle_Controller.Instance.onGround;
+        float altitude = Motorcycle_Controller.Instance.altitude;
         // Altitude is scaled by 4 before display; an altitude of 12.3 shows "49 FT".
-        Alt *= 4f;		
+        altitude *= 4f;		
 		
-        if (!a) {
-            SelfTextMesh.text = Mathf.RoundToInt(Alt).ToString() + " FT";
+        if (!onGround) {
+            SelfTextMesh.text = Mathf.RoundToInt(altitude).ToString() + " FT";
         } else {
             SelfTextMesh.text = "GROUNDED";
         }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class IAS_Analytics{
 	
-	private string SWH, DID, PID, BID, AVR, SLA;
+	private string ScreenRes, DeviceID, PropertyID, BundleID, AppVersion, Language;
 	
 	public IAS_Analytics(){
 		// Seeds Unity's random from the clock before any device ID is generated.
@@ -11,38 +11,38 @@ public class IAS_Analytics{
 		// The ID is created once and stored; later runs read and escape it, and new numeric IDs
 		// need no escaping.
 		if(!PlayerPrefs.HasKey("DeviceID")){
-			DID = Random.Range(int.MinValue,int.MaxValue).ToString();
-			PlayerPrefs.SetString("DeviceID", DID);
+			DeviceID = Random.Range(int.MinValue,int.MaxValue).ToString();
+			PlayerPrefs.SetString("DeviceID", DeviceID);
 		}else{
-			DID = WWW.EscapeURL(PlayerPrefs.GetString("DeviceID", string.Empty));
+			DeviceID = WWW.EscapeURL(PlayerPrefs.GetString("DeviceID", string.Empty));
 		}
 		
-		SWH = Screen.width + "x" + Screen.height;
+		ScreenRes = Screen.width + "x" + Screen.height;
 		
-		PID = WWW.EscapeURL("UA-XXXXXXXX-X");
-		BID = WWW.EscapeURL(IAS_Manager.Instance.BundleID);
-		AVR = WWW.EscapeURL(IAS_Manager.Instance.AppVersion);
+		PropertyID = WWW.EscapeURL("UA-XXXXXXXX-X");
+		BundleID = WWW.EscapeURL(IAS_Manager.Instance.BundleID);
+		AppVersion = WWW.EscapeURL(IAS_Manager.Instance.AppVersion);
 		
-		SLA = Application.systemLanguage.ToString().ToLower();
+		Language = Application.systemLanguage.ToString().ToLower();
 	}
 	
-	public void LogEvent(string C, string A, string L = null, int V = 0){
-		C = WWW.EscapeURL(C);
-		A = WWW.EscapeURL(A);
+	public void LogEvent(string category, string action, string label = null, int eventValue = 0){
+		category = WWW.EscapeURL(category);
+		action = WWW.EscapeURL(action);
 		// A null label is sent as an empty string.
-		L = L != null ? WWW.EscapeURL(L) : string.Empty;
+		label = label != null ? WWW.EscapeURL(label) : string.Empty;
 		
 		// Measurement Protocol event hit; app name and app ID both carry the bundle ID.
-		string url = "http://www.google-analytics.com/collect?v=1&ul="+SLA+"&t=event&sr="+SWH+"&an="+BID+"&tid="+PID+"&aid="+BID+"&cid="+DID+"&av="+AVR+"&ec="+C+"&ea="+A+"&ev="+V+"&el="+L;
+		string url = "http://www.google-analytics.com/collect?v=1&ul="+Language+"&t=event&sr="+ScreenRes+"&an="+BundleID+"&tid="+PropertyID+"&aid="+BundleID+"&cid="+DeviceID+"&av="+AppVersion+"&ec="+category+"&ea="+action+"&ev="+eventValue+"&el="+label;
 		
 		IAS_Manager.Instance.ProcessRequest(url);
 	}
 	
-	public void LogError(string D, bool F = false){
-		D = WWW.EscapeURL(D);
+	public void LogError(string description, bool isFatal = false){
+		description = WWW.EscapeURL(description);
 		
 		// exf is 1 for a fatal exception and 0 otherwise.
-		string url = "http://www.google-analytics.com/collect?v=1&ul="+SLA+"&t=exception&sr="+SWH+"&an="+BID+"&tid="+PID+"&aid="+BID+"&cid="+DID+"&av="+AVR+"&exd="+D+"&exf="+(F ? 1 : 0);
+		string url = "http://www.google-analytics.com/collect?v=1&ul="+Language+"&t=exception&sr="+ScreenRes+"&an="+BundleID+"&tid="+PropertyID+"&aid="+BundleID+"&cid="+DeviceID+"&av="+AppVersion+"&exd="+description+"&exf="+(isFatal ? 1 : 0);
 		
 		IAS_Manager.Instance.ProcessRequest(url);
 	}

@@ -11,7 +11,7 @@ public class LevelEvents : MonoBehaviour
 
     private float TimeOffGround = 0f;
     private float TimeOnGround = 0f;
-    private float TimeDoorOpen = 0f;
+    private float TimeDoorLocked = 0f;
 
     private int _HintState = 0;
     public int HintState
@@ -64,7 +64,7 @@ public class LevelEvents : MonoBehaviour
 
         TimeOffGround = 0f;
         TimeOnGround = 0f;
-        TimeDoorOpen = 0f;
+        TimeDoorLocked = 0f;
 
         HintState = 0;
         HintDisplayed = false;
@@ -260,7 +260,7 @@ public class LevelEvents : MonoBehaviour
 
         TimeOffGround += Motorcycle_Controller.Instance.onGround ? 0f : delta;
         TimeOnGround += Motorcycle_Controller.Instance.onGround ? delta : 0f;
-        TimeDoorOpen += Motorcycle_Controller.Instance.isDoorLocked ? delta : 0f;
+        TimeDoorLocked += Motorcycle_Controller.Instance.isDoorLocked ? delta : 0f;
 
         if ((BodyTrigger.self.NeedToReverse == true || ReverseHintTimeout > 0f) && !BodyTrigger.inLandingArea)
         {

@@ -32,10 +32,10 @@ public class LoopScript : MonoBehaviour {
 	private void LandingZoneChecks()
 	{
 		float PlaneSpeed = Motorcycle_Controller.Instance.forwardSpeed;							//Grab player aircraft speed
-		bool isMoving = Mathf.Abs(PlaneSpeed) <= 5 ? true : false;	//Check whether or not the player is moving and store in a variable
-		if (!isMoving) LandingZoneTimer = 0;	//A stop is timed from when the plane last moved
+		bool isStopped = Mathf.Abs(PlaneSpeed) <= 5 ? true : false;	//Check whether or not the player is moving and store in a variable
+		if (!isStopped) LandingZoneTimer = 0;	//A stop is timed from when the plane last moved
 
-		if(isMoving)
+		if(isStopped)
 		{	//Player isn't moving, used to check if the player is parked in the landing zone
 			LandingZoneTimer += Time.deltaTime;					//Start the landing zone timer
 

@@ -80,7 +80,7 @@ public class Menu_LevelSelect_NGUI : MonoBehaviour {
 
             int RankValue = -1;
             int AttemptsValue = 0;
-            string RankColor = string.Empty;
+            string RankColorHex = string.Empty;
 
             if (i + 1 <= HighestUnlockedLevel) {
                 RankValue     = PlayerPrefs.GetInt("PilotRating_" + (i + 1), -1);
@@ -99,9 +99,9 @@ public class Menu_LevelSelect_NGUI : MonoBehaviour {
                     rankColor.r = 1.00f;
                     rankColor.g = Mathf.Max(0f, (30f - RankValue) / -30f);
                 }
-                RankColor = string.Format("{0:X2}{1:X2}{2:X2}", (int)(rankColor.r*255), (int)(rankColor.g*255), (int)(rankColor.b*255));
+                RankColorHex = string.Format("{0:X2}{1:X2}{2:X2}", (int)(rankColor.r*255), (int)(rankColor.g*255), (int)(rankColor.b*255));
             }
-            LevelRanking[i].text   = ( (RankValue  > -1) ? "[b][" + RankColor + "]" + RankValue + "%[-][/b]" : string.Empty );
+            LevelRanking[i].text   = ( (RankValue  > -1) ? "[b][" + RankColorHex + "]" + RankValue + "%[-][/b]" : string.Empty );
             LevelAttempts[i].text  = ( (i + 1 <= HighestUnlockedLevel) ? "[b][594739]" + AttemptsValue + "[-][/b]" : string.Empty );
             LevelPassMark[i].enabled    = ( (RankValue > -1) ? true : false );
         }

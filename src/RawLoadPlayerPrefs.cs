@@ -28,16 +28,16 @@ public class RawLoadPlayerPrefs : MonoBehaviour
 		
 		for (int x = 0; x < UnityPlayerPrefsLocations.Count; x++)
 		{
-			WWW GetPlayerPrefs = new WWW("file:///"+UnityPlayerPrefsLocations[x]);
-			yield return GetPlayerPrefs;
-			if (!string.IsNullOrEmpty(GetPlayerPrefs.error))
+			WWW prefsRequest = new WWW("file:///"+UnityPlayerPrefsLocations[x]);
+			yield return prefsRequest;
+			if (!string.IsNullOrEmpty(prefsRequest.error))
 			{
-				GoogleAnalytics.Instance.LogEvent("Save Transfer","Old PlayerPrefs load error",GetPlayerPrefs.error,0);
+				GoogleAnalytics.Instance.LogEvent("Save Transfer","Old PlayerPrefs load error",prefsRequest.error,0);
 				HasLoadedPlayerPrefs = true;
 				yield break;
 			}
 			
-			if (string.IsNullOrEmpty(GetPlayerPrefs.text))
+			if (string.IsNullOrEmpty(prefsRequest.text))
 			{
 				GoogleAnalytics.Instance.LogEvent("Save Transfer","Old PlayerPrefs was empty",string.Empty,0);
 				HasLoadedPlayerPrefs = true;
@@ -45,7 +45,7 @@ public class RawLoadPlayerPrefs : MonoBehaviour
 			}
 			XmlDocument XMLDoc = new XmlDocument();
 			XMLDoc.XmlResolver = null;
-			XMLDoc.LoadXml(GetPlayerPrefs.text);
+			XMLDoc.LoadXml(prefsRequest.text);
 			
 			XmlNodeList XMLStrings = XMLDoc.GetElementsByTagName("string");
 			XmlNodeList XMLInts = XMLDoc.GetElementsByTagName("int");
@@ -86,9 +86,9 @@ public class RawLoadPlayerPrefs : MonoBehaviour
 			
 			if (SaveLoadedPrefs)
 			{
-				foreach (KeyValuePair<string,string> Dictionary in LoadedPlayerPrefStrings) PlayerPrefs.SetString(Dictionary.Key,Dictionary.Value);
-				foreach (KeyValuePair<string,int> Dictionary in LoadedPlayerPrefInts) PlayerPrefs.SetInt(Dictionary.Key,Dictionary.Value);
-				foreach (KeyValuePair<string,float> Dictionary in LoadedPlayerPrefFloats) PlayerPrefs.SetFloat(Dictionary.Key,Dictionary.Value);
+				foreach (KeyValuePair<string,string> entry in LoadedPlayerPrefStrings) PlayerPrefs.SetString(entry.Key,entry.Value);
+				foreach (KeyValuePair<string,int> entry in LoadedPlayerPrefInts) PlayerPrefs.SetInt(entry.Key,entry.Value);
+				foreach (KeyValuePair<string,float> entry in LoadedPlayerPrefFloats) PlayerPrefs.SetFloat(entry.Key,entry.Value);
 				PlayerPrefs.SetInt("HasParsedRawPrefs",1);
 				
 				PlayerPrefs.Save();

@@ -27,22 +27,22 @@ public class SetWindscreenWipers : MonoBehaviour {
 	
 	private void UpdateWiperSpeed()
 	{
-		float Angle = 0.0f;
-		float Delay = 0.0f;
+		float speed = 0.0f;
+		float delay = 0.0f;
 		
 		switch(this.CurMode)
 		{
 			case 0:
-				Angle = 1.5f;
-				Delay = 0.0f;
+				speed = 1.5f;
+				delay = 0.0f;
 				break;
 			
 			case 1:
-				Angle = 1.5f;
-				Delay = 3.0f;
+				speed = 1.5f;
+				delay = 3.0f;
 				break;
 		}
 		
-		WindscreenWiperManager.Instance.SetWiperSpeed(Angle,Delay);
+		WindscreenWiperManager.Instance.SetWiperSpeed(speed,delay);
 	}
 }

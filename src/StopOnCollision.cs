@@ -3,7 +3,7 @@ using UnityEngine;
 public class StopOnCollision : MonoBehaviour {
 
     public GameObject[] ConnectedParts;
-    private float CurXForce = 38.8f;
+    private float CurUpForce = 38.8f;
     private int CurConnected = 1;
 
     private void Update()
@@ -17,14 +17,14 @@ public class StopOnCollision : MonoBehaviour {
             }
         }
         // Example: two parts still jointed give 3 × 9.7 = 29.1 upward force.
-        CurXForce = 9.7f * CurConnected;
-        GetComponent<ConstantForce>().force = new Vector3(GetComponent<ConstantForce>().force.x, CurXForce, 0);
+        CurUpForce = 9.7f * CurConnected;
+        GetComponent<ConstantForce>().force = new Vector3(GetComponent<ConstantForce>().force.x, CurUpForce, 0);
     }
 
-    private void OnCollisionEnter(Collision SelfCollider)
+    private void OnCollisionEnter(Collision collision)
     {
         // A hit zeroes the x force and keeps the current upward force. Update then copies x, so it
         // stays zero.
-        GetComponent<ConstantForce>().force = new Vector3(0, CurXForce, 0);
+        GetComponent<ConstantForce>().force = new Vector3(0, CurUpForce, 0);
     }
 }

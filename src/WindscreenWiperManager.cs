@@ -39,9 +39,9 @@ public class WindscreenWiperManager : MonoBehaviour
         }
     }
 
-    public void SetWiperSpeed(float Rotation, float Interval)
+    public void SetWiperSpeed(float Speed, float Interval)
     {
-        RotationSpeed = Rotation;
+        RotationSpeed = Speed;
         RotationInterval = Interval;
         // Starting the timer at the full interval makes the first sweep begin on the next frame
         // instead of after a wait.

@@ -34,8 +34,8 @@ public class mobileControlsCS : MonoBehaviour {
 	float ratioYsizeBrake;
 
 	float ratioYposBrake;
-	float rationXposThrottle;
-	float rationXposbrake;
+	float ratioXposThrottle;
+	float ratioXposbrake;
 
 	float standardSizeArrows = 120;
 	float standardxPosLeftArrows = 15;
@@ -43,9 +43,9 @@ public class mobileControlsCS : MonoBehaviour {
 	float standardyPosArrows = 22;
 
 	float ratioSizeArrows;
-	float rationYPosArrows;
-	float rationXPosLeftArrow;
-	float rationXPosRightArrow;
+	float ratioYPosArrows;
+	float ratioXPosLeftArrow;
+	float ratioXPosRightArrow;
 	float ratioYPositionUpArrow;
 	float ratioXPositionUpArrow;
 
@@ -82,7 +82,7 @@ public class mobileControlsCS : MonoBehaviour {
 			// The layout is authored for 1024x768. X values scale by width/1024 and y values by
 			// height/768. Example: at 2048x1536, throttle x 878.6 becomes 1757.2.
 			ratioSizeArrows = Screen.width * standardSizeArrows /1024f;
-			rationYPosArrows = Screen.height * standardyPosArrows /768f;
+			ratioYPosArrows = Screen.height * standardyPosArrows /768f;
 			ratioYposBrake = Screen.height * standardyPosbrake /768f;
 			ratioYPositionUpArrow = Screen.height * standardUpArrowYPos /768f;
 			ratioXPositionUpArrow = Screen.width * standardUpArrowXPos /1024f;
@@ -96,19 +96,19 @@ public class mobileControlsCS : MonoBehaviour {
 			ratioYsize = Screen.height * standardHeightSizeThrottle /768;
 			ratioYsizeBrake = Screen.height * standardHeightSizebrake /768;
 
-			rationXposThrottle = Screen.width * standardxPosThrottle /1024;
-			rationXposbrake = Screen.width * standardxPosbrake /1024;
+			ratioXposThrottle = Screen.width * standardxPosThrottle /1024;
+			ratioXposbrake = Screen.width * standardxPosbrake /1024;
 
-			rationXPosLeftArrow = Screen.width * standardxPosLeftArrows /1024;
-			rationXPosRightArrow = Screen.width * standardxPosRightArrows /1024;
+			ratioXPosLeftArrow = Screen.width * standardxPosLeftArrows /1024;
+			ratioXPosRightArrow = Screen.width * standardxPosRightArrows /1024;
 
-			throttle.GetComponent<GUITexture>().pixelInset = new Rect(rationXposThrottle,ratioYPosThrottle,ratioXsize,ratioYsize);
-			brake.GetComponent<GUITexture>().pixelInset = new Rect(rationXposbrake,ratioYposBrake,ratioXsize,ratioYsize);
+			throttle.GetComponent<GUITexture>().pixelInset = new Rect(ratioXposThrottle,ratioYPosThrottle,ratioXsize,ratioYsize);
+			brake.GetComponent<GUITexture>().pixelInset = new Rect(ratioXposbrake,ratioYposBrake,ratioXsize,ratioYsize);
 
 			// The arrows use one width-based size for both sides, so they stay square.
 			jump.GetComponent<GUITexture>().pixelInset = new Rect(ratioXPositionUpArrow,ratioYPositionUpArrow,ratioSizeArrows,ratioSizeArrows);
-			left.GetComponent<GUITexture>().pixelInset = new Rect(rationXPosLeftArrow,rationYPosArrows,ratioSizeArrows,ratioSizeArrows);
-			right.GetComponent<GUITexture>().pixelInset = new Rect(rationXPosRightArrow,rationYPosArrows,ratioSizeArrows,ratioSizeArrows);
+			left.GetComponent<GUITexture>().pixelInset = new Rect(ratioXPosLeftArrow,ratioYPosArrows,ratioSizeArrows,ratioSizeArrows);
+			right.GetComponent<GUITexture>().pixelInset = new Rect(ratioXPosRightArrow,ratioYPosArrows,ratioSizeArrows,ratioSizeArrows);
 
 			ratioUndoYPos = Screen.height * standardUndoYPos /768f;
 			ratioUndoXPos = Screen.width * standardUndoXPos /1024f;

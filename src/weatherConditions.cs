@@ -10,8 +10,8 @@ public class weatherConditions : MonoBehaviour {
 	
 	public void setWeather() {
 		// Example: level 5 gives 800 particles. From level 17 on, the 2000 cap applies.
-		int NewEmitRate = 300 + Menu_LevelSelect_NGUI.Instance.currentLevelID * 100;
-		NewEmitRate = NewEmitRate >= 2000 ? 2000 : NewEmitRate;
-        SnowEffect.maxParticles = NewEmitRate;
+		int maxParticles = 300 + Menu_LevelSelect_NGUI.Instance.currentLevelID * 100;
+		maxParticles = maxParticles >= 2000 ? 2000 : maxParticles;
+        SnowEffect.maxParticles = maxParticles;
 	}
 }
