@@ -85,29 +85,29 @@ public class BriefReader : MonoBehaviour
 	
 	private void FormatString(string text, GUIText block, GUIText block2)
 	{
-		string[] array = text.Split(' ');
-		string text2 = string.Empty;
-		float num = (float)Screen.width * 0.8f;
-		int num2 = 0;
-		for (int i = 0; i < array.Length; i++)
+		string[] words = text.Split(' ');
+		string wrapped = string.Empty;
+		float maxWidth = Screen.width * 0.8f;
+		int lineBreaks = 0;
+		for (int i = 0; i < words.Length; i++)
 		{
-			string text3 = array[i].Trim();
+			string word = words[i].Trim();
 			if (i == 0)
 			{
-				text2 = array[0];
-				block.text = text2;
+				wrapped = words[0];
+				block.text = wrapped;
 			}
 			if (i > 0)
 			{
-				text2 = text2 + " " + text3;
-				block.text = text2;
+				wrapped = wrapped + " " + word;
+				block.text = wrapped;
 			}
-			if (block.GetScreenRect().width > num)
+			if (block.GetScreenRect().width > maxWidth)
 			{
-				text2 = text2.Substring(0, text2.Length - text3.Length);
-				text2 = text2 + "\n" + text3;
-				num2++;
-				block.text = text2;
+				wrapped = wrapped.Substring(0, wrapped.Length - word.Length);
+				wrapped = wrapped + "\n" + word;
+				lineBreaks++;
+				block.text = wrapped;
 			}
 		}
 		block2.text = block.text;

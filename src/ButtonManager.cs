@@ -75,7 +75,7 @@ public class ButtonManager : MonoBehaviour
 			SoundHandler.playClip(SoundHandler.self.clip_seatbelt, true, false, (!State) ? 0.8f : 1f);
 			if (State)
 			{
-				ComsRandNum = Mathf.RoundToInt(UnityEngine.Random.Range(1, 5));
+				ComsRandNum = UnityEngine.Random.Range(1, 5);
 			}
 			switch (ComsRandNum)
 			{

@@ -56,32 +56,31 @@ public class CameraFollow : MonoBehaviour
 	{
 		if (isMenuMode || !isThirdPerson || !Motorcycle_Controller.Instance.crashed)
 		{
-			Vector3 vector = Vector3.zero;
+			Vector3 cameraModePosition = Vector3.zero;
 			if (isThirdPerson && !isMenuMode && Motorcycle_Controller.Instance != null)
 			{
 				switch (CurCameraMode)
 				{
 				case 0:
 				default:
-					vector = CameraPlaneForwardPosition.position;
+					cameraModePosition = CameraPlaneForwardPosition.position;
 					PositionLerp = true;
 					break;
 				case 1:
-					vector = CameraPlaneFirstPersonPosition.position;
+					cameraModePosition = CameraPlaneFirstPersonPosition.position;
 					PositionLerp = false;
 					break;
 				case 2:
-					vector = CameraPlaneReversePosition.position;
+					cameraModePosition = CameraPlaneReversePosition.position;
 					PositionLerp = false;
 					break;
 				}
 			}
-			Vector3 vector2 = ((!isMenuMode) ? ((!isThirdPerson) ? CameraPlaneFirstPersonPosition.position : vector) : CameraMenuPosition);
-			base.transform.position = ((!PositionLerp) ? vector2 : Vector3.Lerp(base.transform.position, vector2, PositionLerpSpeed * Time.deltaTime));
+			Vector3 targetPosition = ((!isMenuMode) ? ((!isThirdPerson) ? CameraPlaneFirstPersonPosition.position : cameraModePosition) : CameraMenuPosition);
+			base.transform.position = ((!PositionLerp) ? targetPosition : Vector3.Lerp(base.transform.position, targetPosition, PositionLerpSpeed * Time.deltaTime));
 			if (isThirdPerson && CameraLookAt != null)
 			{
-				Vector3 vector3 = CameraLookAt.position - base.transform.position;
-				Vector3 eulerAngles = ((CurCameraMode > 0) ? Motorcycle_Controller.Instance.body.transform.rotation.eulerAngles : Quaternion.LookRotation(vector3).eulerAngles);
+				Vector3 eulerAngles = ((CurCameraMode > 0) ? Motorcycle_Controller.Instance.body.transform.rotation.eulerAngles : Quaternion.LookRotation(CameraLookAt.position - base.transform.position).eulerAngles);
 				base.transform.rotation = Quaternion.Euler(Mathf.LerpAngle(base.transform.rotation.eulerAngles.x, eulerAngles.x, LerpSpeedX * Time.deltaTime), eulerAngles.y, eulerAngles.z);
 			}
 			else if (isMenuMode)

@@ -165,9 +165,9 @@ public class CameraFollow2D : MonoBehaviour
 	public void doTracking()
 	{
 		Vector3 pos = transform.position;
-		Vector3 locObj = camLookTarget.position;
+		Vector3 lookTargetPos = camLookTarget.position;
 		
-		Vector3 delta = pos - locObj;
+		Vector3 delta = pos - lookTargetPos;
 		float newYaw =  Mathf.Atan2(delta.z, delta.x) * Mathf.Rad2Deg * -1f - 90f;
 		
 		float newPitch = Mathf.Atan2(delta.y, delta.magnitude) * 180f / Mathf.PI;
@@ -250,7 +250,7 @@ public class CameraFollow2D : MonoBehaviour
 		{
 			if(self.oldMode)
 			{
-				self.gameObject.transform.position = new Vector3(startPos.x, startPos.y, startPos.z);
+				self.gameObject.transform.position = startPos;
 				self.gameObject.transform.localEulerAngles = CameraFollow2D.startAngle;
 				
 				targX = CameraFollow2D.startPos.x;

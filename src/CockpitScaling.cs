@@ -18,7 +18,7 @@ public class CockpitScaling : MonoBehaviour {
         // Scale interpolates from 0.6 at aspect 1 to 1.15 at aspect 2. A 16:9 screen (1.778) gets
         // 0.6 + 0.778 * 0.55 ≈ 1.03. Aspects outside 1..2 extrapolate, and the value is computed
         // once at Start.
-        screenRatio = (float)Screen.width / (float)Screen.height;
+        screenRatio = (float)Screen.width / Screen.height;
         ratioFraction = (screenRatio - squareScreenRatio) / (wideScreenRatio - squareScreenRatio);
         scaleRange = niceWideScale - niceSquareScale;
         scaleFraction = (ratioFraction * scaleRange) + niceSquareScale;

@@ -27,7 +27,7 @@ public class DockToCameraPoint : MonoBehaviour {
 	public void SwitchToDockPoint(int DockID){
 		// An out-of-range ID logs an error and leaves the camera unchanged.
 		if(CameraDockPoints.Count <= DockID){
-			Debug.LogError("Dock ID not found! Could not dock camera to dock point!", (GameObject)gameObject);
+			Debug.LogError("Dock ID not found! Could not dock camera to dock point!", gameObject);
 			return;
 		}
 		

@@ -11,8 +11,8 @@ public class Joystick_NGUI : MonoBehaviour {
 	public float MoveDistance = 50.0f;
 	private bool isEnabled = true;
 	public Vector3 PercentMovement{
-		get{return (Vector3)_PercentMovement;}
-		private set{_PercentMovement = (Vector2)value;}
+		get{return _PercentMovement;}
+		private set{_PercentMovement = value;}
 	}
 	public bool isStalled{
 		get{return _isStalled;}
@@ -71,7 +71,7 @@ public class Joystick_NGUI : MonoBehaviour {
 		// X may travel 1.5 times MoveDistance, so PercentMovement.x spans -1.5 to 1.5 while y
 		// spans -1 to 1; with MoveDistance 50, x 90 becomes 75, or 1.5.
 		Position = new Vector2(Mathf.Clamp(Position.x, -(MoveDistance*1.5f),(MoveDistance*1.5f)), Mathf.Clamp(Position.y, -(MoveDistance),(MoveDistance)));
-		PercentMovement =(Vector3)new Vector2(Position.x/MoveDistance, Position.y/MoveDistance);
+		PercentMovement = new Vector2(Position.x/MoveDistance, Position.y/MoveDistance);
 		JoystickSprite.transform.localPosition = Position;
 	}
 }

@@ -51,8 +51,7 @@ public class Menu_Ingame : MonoBehaviour {
 
     //Lowest level of BriefScreen tween to it's egvents can be removed.
     public void DisableBriefScreen() {//Tween to remove onFinished
-        UITweener tweener = BriefScreen.GetComponentInChildren<UITweener>();
-        tweener.RemoveOnFinished(BriefRemoveOnFinish);
+        BriefScreen.GetComponentInChildren<UITweener>().RemoveOnFinished(BriefRemoveOnFinish);
 
         BriefScreen.SetActive(false);
 
@@ -101,9 +100,7 @@ public class Menu_Ingame : MonoBehaviour {
 		BriefScreen.SetActive(true);			//Show briefing screen
 
         //Briefscreen is fully animated special case, switch tweener
-        UITweener thistweener = BriefScreen.GetComponentInChildren<UITweener>();
-
-        thistweener.PlayForward();
+        BriefScreen.GetComponentInChildren<UITweener>().PlayForward();
 		
 		if(lastViewedBrief != Menu_LevelSelect_NGUI.Instance.currentLevelID) {
 			lastViewedBrief = Menu_LevelSelect_NGUI.Instance.currentLevelID;
@@ -159,7 +156,7 @@ public class Menu_Ingame : MonoBehaviour {
             }
 		}
 		
-		if(Persistent.self.crash_reason == Persistent.self.CRAASH_REASON_OOB)
+		if(Persistent.self.crash_reason == Persistent.self.CRASH_REASON_OOB)
         {
             msg = "You left the map boundaries! Wow you flew pretty far.";
             msg += "\n\n- When you're leaving the map you'll be warned to turn around before you fail the level";

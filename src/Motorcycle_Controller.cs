@@ -229,7 +229,7 @@ public class Motorcycle_Controller : MonoBehaviour
 			// Timer Setup
 			if (Menu_LevelSelect_NGUI.Instance.currentLevelID > 0)
 			{
-				this.timeLeft = this.timeAllowed = (float)timeArray[Menu_LevelSelect_NGUI.Instance.currentLevelID - 1];
+				this.timeLeft = this.timeAllowed = timeArray[Menu_LevelSelect_NGUI.Instance.currentLevelID - 1];
 			}
 		}
 
@@ -392,7 +392,7 @@ public class Motorcycle_Controller : MonoBehaviour
 		if (TimeSinceLastTopUpdate < 0.1f && !forceUpdate) return;
 		TimeSinceLastTopUpdate = 0;
 
-		string st = string.Empty;
+		string statusText = string.Empty;
 		if(Menu_LevelSelect_NGUI.Instance.currentLevelID > 0)
 		{
 			if(timeAllowed > 0 && timeLeft > 0)
@@ -401,16 +401,16 @@ public class Motorcycle_Controller : MonoBehaviour
 				{
 					timeLeft = 0; //Just in case
 				}
-				st += " Time: "+Mathf.RoundToInt(timeLeft).ToString()+"s";
+				statusText += " Time: "+Mathf.RoundToInt(timeLeft).ToString()+"s";
 			}
 			else
 			{
-				st += " Overtime!";
+				statusText += " Overtime!";
 			}
 		}
 		else if(Menu_LevelSelect_NGUI.Instance.currentLevelID == 0) // Endless mode
 		{
-			st += " Endless mode!";
+			statusText += " Endless mode!";
 		}
 	}
 
@@ -423,7 +423,7 @@ public class Motorcycle_Controller : MonoBehaviour
 
 			if (noFlyTimer <= 0)
 			{
-				Persistent.self.crash_reason = Persistent.self.CRAASH_REASON_OOB;
+				Persistent.self.crash_reason = Persistent.self.CRASH_REASON_OOB;
 				Instance.OnCrash();
 				Menu_LevelSelect_NGUI.Instance.LevelCrash();
 			}
@@ -791,7 +791,7 @@ public class Motorcycle_Controller : MonoBehaviour
 				{
 					NextAnnounceCD = 5;
 					CockpitLightManager.Instance.SetLightFlash("lowalt", 0.2f);
-					BatteryIndicator.Instance.DisplayMsg("[FF0000]Low Altitude! (Pull up or lower landing gear now)[-]", false, false, 0, 3);
+					BatteryIndicator.Instance.DisplayMsg("[FF0000]Low Altitude! (Pull up or lower landing gear now)[-]", false, false, 0, (int)BatteryIndicator.TutorialStep.LowAltitude);
 					terrainHitActive = false;
 
 					SoundHandler.playClip(SoundHandler.self.clip_terrain, false);
@@ -864,7 +864,7 @@ public class Motorcycle_Controller : MonoBehaviour
 						{
 							NextAnnounceCD = 5;
 							terrainHitActive = true;
-							BatteryIndicator.Instance.DisplayMsg("[FF0000]Terrain collision warning! (Pull up to avoid collision)[-]", false, false, 0, 3);
+							BatteryIndicator.Instance.DisplayMsg("[FF0000]Terrain collision warning! (Pull up to avoid collision)[-]", false, false, 0, (int)BatteryIndicator.TutorialStep.ObsticleApproaching);
 
 							SoundHandler.playClip(SoundHandler.self.clip_terrain, true, true);
 						}
@@ -909,7 +909,7 @@ public class Motorcycle_Controller : MonoBehaviour
 					LossAltWarnPlaying = true;
 					SoundHandler.playClip(SoundHandler.self.clip_alarm, true);
 
-					BatteryIndicator.Instance.DisplayMsg("[FF0000]Warning! You are dropping altitude quickly![-]", false, false, 0, 15);
+					BatteryIndicator.Instance.DisplayMsg("[FF0000]Warning! You are dropping altitude quickly![-]", false, false, 0, (int)BatteryIndicator.TutorialStep.LossAltitude);
 				}
 			}
 		}

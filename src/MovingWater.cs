@@ -53,12 +53,11 @@ public class MovingWater : MonoBehaviour
                 offset.y + Mathf.Cos(time * SinePeriodXY2.y) * SineAmplitudeXY2.y + SineOffsetXY2.y);
         }
 
-        SelfMaterial.mainTextureOffset = new Vector2(offset.x, offset.y);
+        SelfMaterial.mainTextureOffset = offset;
 
         if (ChangeTransparency)
         {
-            float alpha = Mathf.Sin(time * TransparencyPeriod) * TransparencyAmplitude + TransparencyOffset;
-            SelfColor.a = alpha;
+            SelfColor.a = Mathf.Sin(time * TransparencyPeriod) * TransparencyAmplitude + TransparencyOffset;
             SelfMaterial.color = SelfColor;
         }
     }

@@ -14,8 +14,7 @@ public class NativeTools{
 		// JNI calls fail from a thread that is not attached to the Java VM.
 		AndroidJNI.AttachCurrentThread();
 		AndroidJavaClass natePlug = new AndroidJavaClass("com.sickle.lockpack.Locky");
-		string theResult = natePlug.CallStatic<String>("getPackages");
-		return theResult;
+		return natePlug.CallStatic<String>("getPackages");
 	}
 
 	public static void runGarbageCollector(){

@@ -27,7 +27,7 @@ public class Persistent : MonoBehaviour {
 	public readonly int CRASH_REASON_TOOCLOSE = 0;
 	public readonly int CRASH_REASON_CRASH = 1;
 	public readonly int CRASH_REASON_ROUGH_LANDING = 2;
-	public readonly int CRAASH_REASON_OOB = 3;
+	public readonly int CRASH_REASON_OOB = 3;
 	public int crash_reason = 0;
 	public int totalChainCrashes = 0;
 	public int notLeftGroundCrashCount = 0;

@@ -102,8 +102,8 @@ public class PoolManager : MonoBehaviour
 					{
 						pooledObjects[i].Add(goTemp = inst(pooledNames[i]));
 						goTemp.transform.parent = poolHolder.transform;
-						string myStr = goTemp.name;
-						myStr = myStr.Replace("_POOL",string.Empty).Replace("(Clone)",string.Empty).Replace("_REPOOL",string.Empty); // clean the name of any POOL markings
+						string cleanName = goTemp.name;
+						cleanName = cleanName.Replace("_POOL",string.Empty).Replace("(Clone)",string.Empty).Replace("_REPOOL",string.Empty); // clean the name of any POOL markings
 						goTemp.name += "_POOL";
 						goTemp.SetActive(false);
 					}
@@ -127,24 +127,22 @@ public class PoolManager : MonoBehaviour
 				
 				if ((useCache)&&(pooledNames != null)&&(pooledNames.Count > 0)&&(pooledObjects != null)&&(pooledObjects.Count > 0))
 				{
-					int nameFound = pooledNames.IndexOf (inString);
-					if ((pooledObjects[nameFound].Count > 0)&&(pooledObjects[nameFound][0] != null))
+					int poolIndex = pooledNames.IndexOf (inString);
+					if ((pooledObjects[poolIndex].Count > 0)&&(pooledObjects[poolIndex][0] != null))
 					{
 						GameObject go;
-						if (pooledObjects[nameFound].Count > 1)
+						if (pooledObjects[poolIndex].Count > 1)
 						{
-							go = pooledObjects[nameFound][1];
-							pooledObjects[nameFound].Remove (go);
+							go = pooledObjects[poolIndex][1];
+							pooledObjects[poolIndex].Remove (go);
 							
 						}
 						else
 						{
-							GameObject goPooled = pooledObjects[nameFound][0].gameObject;
-							go = (GameObject)Object.Instantiate(goPooled);
+							go = (GameObject)Object.Instantiate(pooledObjects[poolIndex][0].gameObject);
 						}
 						
-						string myStr = go.name;
-						go.name = myStr.Replace("_POOL",string.Empty).Replace("(Clone)",string.Empty).Replace("_REPOOL",string.Empty); // clean the name of any POOL markings
+						go.name = go.name.Replace("_POOL",string.Empty).Replace("(Clone)",string.Empty).Replace("_REPOOL",string.Empty); // clean the name of any POOL markings
 						go.SetActive(true);
 						go.transform.parent = null;
 						return go;
@@ -182,8 +180,7 @@ public class PoolManager : MonoBehaviour
 		}
 		else
 		{
-			GameObject go = new GameObject("PoolManager is Disabled");
-			return go;
+			return new GameObject("PoolManager is Disabled");
 		}
 	}
 	
@@ -198,17 +195,16 @@ public class PoolManager : MonoBehaviour
 	{
 		if (inObj != null)
 		{
-			string myStr = inObj.name;
-			myStr = myStr.Replace("_POOL",string.Empty).Replace("(Clone)",string.Empty).Replace("_REPOOL",string.Empty); // clean the name of any POOL markings
-			int nameFound = pooledNames.IndexOf(myStr);
-			if (nameFound > -1)
+			string cleanName = inObj.name;
+			cleanName = cleanName.Replace("_POOL",string.Empty).Replace("(Clone)",string.Empty).Replace("_REPOOL",string.Empty); // clean the name of any POOL markings
+			int poolIndex = pooledNames.IndexOf(cleanName);
+			if (poolIndex > -1)
 			{
-				if (pooledObjects[nameFound].IndexOf(inObj) == -1)
+				if (pooledObjects[poolIndex].IndexOf(inObj) == -1)
 				{
-					int poolCount = pooledObjects[nameFound].Count;
-					if (poolCount < poolMax)
+					if (pooledObjects[poolIndex].Count < poolMax)
 					{
-						pooledObjects[nameFound].Add(inObj);
+						pooledObjects[poolIndex].Add(inObj);
 						inObj.SetActive(false);
 						inObj.transform.parent = poolHolder.transform;
 						inObj.name += "_REPOOL";

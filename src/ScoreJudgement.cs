@@ -227,7 +227,7 @@ public class ScoreJudgement : MonoBehaviour {
         {
             // The int overload of Random.Range excludes the max, so this gives 1 to 5, one for
             // each case.
-            randomNum = Mathf.RoundToInt(Random.Range(1, 6));
+            randomNum = Random.Range(1, 6);
 
             switch(randomNum)
             {
@@ -250,7 +250,7 @@ public class ScoreJudgement : MonoBehaviour {
         // throwing passengers around a plane, also this time the feedback changes depending on how 
         // frequent it was and also use the remainder of the feedback to see if using the seatbelt when the plane
         // is steady is affecting the pilot happiness
-        randomNum = Mathf.RoundToInt(Random.Range(1, 4));
+        randomNum = Random.Range(1, 4);
 
         // More turns happened without seatbelt than steady flying with the seatbelt
         if (TurnWithoutSeatbelt > NoTurnWithSeatbelt)
@@ -378,7 +378,7 @@ public class ScoreJudgement : MonoBehaviour {
         }
 
         // Low Altitude, not safe
-        randomNum = Mathf.RoundToInt(Random.Range(1, 4));
+        randomNum = Random.Range(1, 4);
 
         // Low-flight bands: up to 5 s is free, then -2% up to 10 s, -7% up to 20 s, and -15%
         // beyond that.
@@ -447,7 +447,7 @@ public class ScoreJudgement : MonoBehaviour {
         }
 
         // Flying dangerously near terrain
-        randomNum = Mathf.RoundToInt(Random.Range(1, 4));
+        randomNum = Random.Range(1, 4);
 
         // If the pilot has dangerous near terrain counter equal to 10 seconds or less, award the passengers for being good pilot
         if (TotalDangerousNearTerrain <= 10f)

@@ -7,8 +7,7 @@ public class StaticBits : MonoBehaviour {
     public static string bundleID = "com.i6.AirplanePilotSimulator3D";
 	
 	public static string getRateURL() {
-		string url = "market://details?id="+bundleID;  
-        return url;
+		return "market://details?id="+bundleID;
     }
 
 	public static void RateMe (){

@@ -7,7 +7,6 @@ using System.Collections;
 
 public class WeatherManager : MonoBehaviour
 {
-    // Fields
     public static WeatherManager Instance;
 
     public ParticleSystem RainWorld;                // Emits rain particles from the sky
